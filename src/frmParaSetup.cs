@@ -1,0 +1,457 @@
+using System;
+using System.Data;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Windows.Forms;
+using System.Data.SqlClient;
+namespace POS
+{
+    public partial class frmParaSetup : Form
+    {
+        private void A_getParaPos()
+        {
+            try
+            {
+                string sql = "select * from Parameter_Pos";
+                DataTable dt = DataHelperLocal.GetDataTable(sql);
+                // When the parameter table has no row, the form closes and nothing else is loaded.
+                if (dt.Rows.Count == 0)
+                {
+                    MessageBox.Show("前台参数表数据不存在!", "提示");
+                    this.Close();
+                    return;
+                }
+                DataRow dr = dt.Rows[0];
+                // The ConvertDBNullTo* helpers take DBNull values. The columns read with
+                // Convert.ToBoolean further down do not, and a NULL there throws. The catch then
+                // shows the message and the fields after it stay unfilled.
+                this.cboLedPort.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["LED_ComNeber"].ToString());
+                this.cboPrinterSpec.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["PrinterSpec"].ToString());
+                this.cboLedType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["LED_Type"].ToString());
+                this.cboOpenCashbox.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["MoneyBoxOut"].ToString());
+                this.cboBaudRate.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["LED_ComMode"].ToString());
+                this.cboPrinterPort.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["FPrinterPortID"].ToString());
+                this.cboPrinCodeMode.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["PrinCodeMode"].ToString());
+                this.cboPrinVIPInfo.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["PrinVIPInfo"].ToString());
+                this.cboPaperSpec.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["PrinPaperSpec"].ToString());
+                this.cboYwyInfo.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["PrinYwyInfo"].ToString());
+                this.cboPrinMode.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["PrinMode"].ToString());
+                this.cboUserInfo.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["PrinUserInfo"].ToString());
+                this.cboPayType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["PayType"].ToString());
+                this.cboPrinterMode.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["PrinterMode"].ToString());
+                this.cboSysStyle.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFSysStyle"].ToString());
+                this.cboCustShowSpec.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["CustShowSpec"].ToString());
+                this.cbomFScaleSpPrice.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFScaleSpPrice"]);
+                this.cboGetCoupon.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFiled_05"]);
+                this.cboGetRightType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFGetRightType"]);
+                this.cboCodeBarVerify.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFCodeBarVerify"]);
+                this.cbomFTradeType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFTradeType"]);
+                this.cbomFMemberRmoFlag.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFMemberRmoFlag"]);
+                this.cbomFScaleVipPrice.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFScaleVipPrice"]);
+                this.cbomFCardReaderID.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFCardReaderID"]);
+                this.chb_mFGetLargessKey.Checked = CommFunc.ConvertDBNullToBool(dr["mFGetLargessKey"]);
+                this.cbm_mFUpdataType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFUpdataType"]);
+
+                this.nud_mVIP_minJe.Value = CommFunc.ConvertDBNullToDecimal(dr["mVIP_minJe"].ToString());
+                this.nudNullRows.Value = CommFunc.ConvertDBNullToInt32(dr["PrinNullRows"].ToString());
+                this.nudNullRowsH.Value = CommFunc.ConvertDBNullToInt32(dr["PrinNullRowsH"].ToString());
+                this.txtPosNumber.Text = CommFunc.ConvertDBNullToString(dr["mFPosNumber"]);
+                this.cboFfinanceID.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["FfinanceID"].ToString());
+                this.chkMergedRowFlag.Checked = Convert.ToBoolean(dr["mFMergedRowFlag"]);
+                this.chkFchkFinanceAccount.Checked = Convert.ToBoolean(dr["mFchkFinanceAccount"]);
+                // The scale type is set only for values below 3. Any other value leaves the combo
+                // box on the selection it already had.
+                if (CommFunc.ConvertDBNullToInt32(dr["mFScaleType"].ToString()) < 3)
+                this.cmbmFScaleType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFScaleType"].ToString());
+                // The baud rate starts at the first item. The loop below moves it to the item
+                // whose text equals the stored mFBaudRate, if there is one.
+                this.cmbmFBaudRate.SelectedIndex = 0;
+                cmbmFUPOS_Type.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFUPOS_Type"].ToString());
+                this.txtUPOSNumber.Text = CommFunc.ConvertDBNullToString(dr["mFUPOSNumber"].ToString());
+                this.cboUPOSComPort.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFUPOSComPort"].ToString());
+                this.nudComBaudRate.Value = CommFunc.ConvertDBNullToInt32(dr["mFUPOSComBaudRate"].ToString());
+                this.nudComTimeOut.Value = CommFunc.ConvertDBNullToInt32(dr["mFUPOSComTimeOut"].ToString());
+                this.nud_mFUpdataQty.Value = CommFunc.ConvertDBNullToInt32(dr["mFUpdataQty"]);
+
+                this.nudFCustdispLeft.Value = CommFunc.ConvertDBNullToInt32(dr["mFCstShow_Left"]);
+                this.nudFCustdispTop.Value = CommFunc.ConvertDBNullToInt32(dr["mFCstShow_Top"]);
+                this.nudFCustdispHeight.Value = CommFunc.ConvertDBNullToInt32(dr["mFCstShow_Height"]);
+                this.nudFCustdispWidth.Value = CommFunc.ConvertDBNullToInt32(dr["mFCstShow_Width"]);
+                this.txtmFCstShow_Show.Text = CommFunc.ConvertDBNullToString(dr["mFCstShow_Show"]);
+                this.chbmFCstShow_Flag.Checked = Convert.ToBoolean(dr["mFCstShow_Flag"]);
+                this.chbRebateCvtFlag.Checked = Convert.ToBoolean(dr["mFRebateCvtFlag"]);
+
+                this.cbo_mFLgDisFlag.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFLgDisFlag"]);
+                this.chb_mFiled_03.Checked = Convert.ToBoolean(dr["mFiled_03"]);
+                this.chb_mFiled_04.Checked = Convert.ToBoolean(dr["mFiled_04"]);
+                this.chb_mFLookName.Checked = Convert.ToBoolean(dr["mFLookName"]);
+                this.chb_mFGetVipPhone.Checked = Convert.ToBoolean(dr["mFGetVipPhone"]);
+
+                this.chb_mFBrokenNetCls.Checked = Convert.ToBoolean(dr["mFBrokenNetCls"]);
+                this.chb_mFReduceType.Checked = Convert.ToBoolean(dr["mFReduceType"]);
+
+                this.chb_mFMallBillFlag.Checked = Convert.ToBoolean(dr["mFMallBillFlag"]);
+                this.chb_Promo_AgioBZ.Checked = Convert.ToBoolean(dr["Promo_AgioBZ"]);
+                this.chb_PAgio_AgioBZ.Checked = Convert.ToBoolean(dr["PAgio_AgioBZ"]);
+
+                this.cmb_mFSelLgType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFSelLgType"]);
+                this.cmb_mFSelPayType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFSelPayType"]);
+                this.cmb_mFSendPayAmt.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFSendPayAmt"]);
+                this.chb_mFMallPrinFlag.Checked = Convert.ToBoolean(dr["mFMallPrinFlag"]);
+                this.chb_mFRefundPosFlag.Checked = Convert.ToBoolean(dr["mFRefundPosFlag"]);
+                this.nud_mFBillPrintPcs.Value = CommFunc.ConvertDBNullToInt32(dr["mFBillPrintPcs"]);
+                this.nud_mFAutoDeletePosDays.Value = CommFunc.ConvertDBNullToInt32(dr["mFAutoDeletePosDays"]);
+
+                this.cmomFPay_type.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFPay_type"]);
+                this.txtMCHID.Text = CommFunc.ConvertDBNullToString(dr["mFPay_storeid"]);
+                this.txtAPPID.Text = CommFunc.ConvertDBNullToString(dr["mFPay_appid"]);
+                this.txtKEY.Text = CommFunc.ConvertDBNullToString(dr["mFPay_appkey"]);
+                this.txtShopID.Text = CommFunc.ConvertDBNullToString(dr["mFPay_shopid"]);
+                this.txtFPay_endor_sn.Text = CommFunc.ConvertDBNullToString(dr["mFPay_endor_sn"]);
+                this.txtFPay_vendor_key.Text = CommFunc.ConvertDBNullToString(dr["mFPay_vendor_key"]);
+                this.txtFPay_activate_code.Text = CommFunc.ConvertDBNullToString(dr["mFPay_activate_code"]);
+                this.txtmFPay_XJL_Code.Text = CommFunc.ConvertDBNullToString(dr["mFPay_XJL_Code"]);
+                this.txtmFPay_XJL_Key.Text = CommFunc.ConvertDBNullToString(dr["mFPay_XJL_Key"]);
+                this.nu_mFDcPointQty.Value = CommFunc.ConvertDBNullToInt32(dr["mFDcPointQty"]);
+                this.nud_mFMPayRtTime.Value = CommFunc.ConvertDBNullToInt32(dr["mFMPayRtTime"]);
+
+                this.cbomFShowGoodsList.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFShowGoodsList"]);
+                this.cmb_mFClassBillType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFClassBillType"]);
+                this.nud_PosTemp_Max.Value = CommFunc.ConvertDBNullToInt32(dr["PosTemp_Max"]);
+                this.txtWebServiceUrl.Text = CommFunc.ConvertDBNullToString(dr["FWebServiceUrl"]);
+                this.cmb_mVIP_LocaType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mVIP_LocaType"]);
+                this.cmb_FSetClassType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["FSetClassType"]);
+                this.cbo_FSelEmpType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["FSelEmpType"]);
+
+                this.cmb_mFIntegralFlag.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFIntegralFlag"]);
+                this.nu_mFDcPointQtyUn.Value = CommFunc.ConvertDBNullToInt32(dr["mFDcPointQtyUn"]);
+
+                this.cbo_mFGetherType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFGetherType"]);
+                this.cbx_dfPayment.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mDefaultPaymentType"]);
+
+                string mMerchantCode = CommFunc.ConvertDBNullToString(dr["mMerchantCode"]);
+                // A blank merchant code does not overwrite the text the box already holds.
+                if (!string.IsNullOrEmpty(mMerchantCode))
+                    this.txt_MerchantCode.Text = mMerchantCode;
+
+                this.txt_terminalId.Text = CommFunc.ConvertDBNullToString(dr["mTerminalId"]);
+                this.txt_storeId.Text = CommFunc.ConvertDBNullToString(dr["mPAStoreId"]);
+
+                for (int i = 0; i < this.cmbmFBaudRate.Items.Count; i++)
+                {
+                    if (this.cmbmFBaudRate.Items[i].ToString() == CommFunc.ConvertDBNullToString(dr["mFBaudRate"].ToString()))
+                    {
+                        this.cmbmFBaudRate.SelectedIndex = i;
+                        break;
+                    }
+                }
+                // Stored values below 2 are put directly into the combo text, replacing whatever
+                // the match loop selected.
+                if (CommFunc.ConvertDBNullToInt32(dr["mFBaudRate"].ToString()) < 2)
+                    this.cmbmFBaudRate.Text = CommFunc.ConvertDBNullToString(dr["mFBaudRate"].ToString());
+
+                this.txtmFScalePort.Text = dr["mFScalePort"].ToString();
+                this.txtPrinTitle1.Text = dr["PrinTitle1"].ToString();
+                this.txtPrinTitle2.Text = dr["PrinTitle2"].ToString();
+                this.txtFooter1.Text = dr["PrinFooter1"].ToString();
+                this.txtFooter2.Text = dr["PrinFooter2"].ToString();
+                this.cboPrinter.Text = dr["Printer_COM"].ToString();
+                this.chkmFullScreeFlag.Checked = Convert.ToBoolean(dr["mFullScreeFlag"]);
+                // DataRow indexing returns DBNull, not null, for a NULL column, so a NULL here
+                // reaches Convert.ToInt32 in the else branch.
+                if (dr["mFPrDecimal"] == null)
+                {
+                    this.cbomFPrDecimal.SelectedIndex = 0;
+                }
+                else
+                {
+                    this.cbomFPrDecimal.SelectedIndex = Convert.ToInt32(dr["mFPrDecimal"].ToString());
+                }
+                // The default storage id is kept in the Tag, and its name is looked up in Storage.
+                // SysVar.iStockID is updated only when that lookup finds a row.
+                this.txtStock.Tag = CommFunc.ConvertDBNullToInt32(dr["DefaultStBm"]);
+                if (this.txtStock.Tag.ToString() != "")
+                {
+                    sql = "select * from Storage where stid =" + this.txtStock.Tag;
+                    DataTable dtstock = DataHelperLocal.GetDataTable(sql);
+                    if (dtstock.Rows.Count > 0)
+                    {
+                        DataRow drstock = dtstock.Rows[0];
+                        this.txtStock.Text = drstock["stmc"].ToString();
+                        SysVar.iStockID = CommFunc.ConvertDBNullToInt32(this.txtStock.Tag);
+                    }
+                }
+                // Trade type index 1 detaches the scale tab page, so it is no longer shown.
+                if (cbomFTradeType.SelectedIndex == 1)
+                {
+                    this.tctScale.Parent = null;
+                }
+
+            }
+            catch (Exception ep)
+            {
+                MessageBox.Show(ep.Message);
+            }
+        }
+
+        private void A_getParaMain()
+        {
+            try
+            {
+                string sql = "select * from Parameter";
+                DataTable dt = DataHelperLocal.GetDataTable(sql);
+                // As with Parameter_Pos, a missing row closes the form.
+                if (dt.Rows.Count == 0)
+                {
+                    MessageBox.Show("参数表数据不存在!", "提示");
+                    this.Close();
+                    return;
+                }
+                DataRow dr = dt.Rows[0];
+                // These use Convert.ToInt32 without the DBNull helper, so the stored text must be
+                // numeric.
+                this.cboBalanceMode.SelectedIndex = Convert.ToInt32(dr["BalanceMode"].ToString());
+                this.cboScaleConvert.SelectedIndex = Convert.ToInt32(dr["FScaleConvert"].ToString());
+                this.txtBalanceInfo.Text = dr["BalanceInfo"].ToString();
+                this.chb_mVIP_Link.Checked = CommFunc.ConvertDBNullToBool(dr["mVIP_Link"]);
+            }
+            catch (Exception ep)
+            {
+                MessageBox.Show(ep.Message);
+            }
+        }
+
+        /// <summary>
+        /// 获取指定类型打印机
+        /// </summary>
+        private void getPrinter()
+        {
+
+            //获取当前计算机能够打印机名称列表
+            var docPrinter = new PrintDocument();
+
+            // Installed printers are added to whatever items the combo box already holds, so
+            // calling this twice would list each printer twice.
+            foreach (var nameStr in PrinterSettings.InstalledPrinters)
+            {
+
+                cboPrinter.Items.Add(nameStr);
+            }
+            // A new PrintDocument starts with the system default printer, which becomes the shown
+            // selection.
+            string defaultPrinter = docPrinter.PrinterSettings.PrinterName;
+            cboPrinter.Text = docPrinter.PrinterSettings.PrinterName;
+        }
+
+        private void setDataGrid()
+        {
+            foreach (var dgvInfo in DGVs_SetText())
+            {
+                // Blank entries left over from splitting on "\r\n" are skipped here.
+                if (dgvInfo.Trim() == "")
+                {
+                    continue;
+                }
+                var info = dgvInfo.Split(':');
+                // The search is recursive, so grids nested in tabs or panels are found. A grid
+                // name with no matching control is skipped quietly.
+                var contList = base.Controls.Find(info[0], true);
+                if (contList.Length == 0)
+                {
+                    continue;
+                }
+                DataGridView dgv = (contList.First() as DataGridView);
+                var columnsInfo = info[1].Split(';');
+                foreach (var dataColumn in columnsInfo)
+                {
+                    if (dataColumn.Trim() == "")
+                    {
+                        continue;
+                    }
+                    // By position the fields are name, header text, width, column type and data
+                    // property, which is the order used in DGVs_SetText.
+                    var dc = dataColumn.Split(',');   //Name,DataPropertyName,Width,columnType,HeaderText
+                    if (dc.Count() == 5)
+                    {
+                        dgv.Columns.Add(CommDataGridViewColumn.setDataGridViewColumn(dc[3], dc[0], dc[1], CommFunc.ConvertDBNullToInt32(dc[2]), true, dc[4]));
+                    }
+                    else if (dc.Count() == 6)
+                    {
+                        // A sixth field of exactly "false" adds the column and then hides it. Any
+                        // other sixth value is passed on to the column helper as an extra
+                        // argument.
+                        if (dc[5] == "false")
+                        {
+                            dgv.Columns.Add(CommDataGridViewColumn.setDataGridViewColumn(dc[3], dc[0], dc[1], CommFunc.ConvertDBNullToInt32(dc[2]), true, dc[4]));
+                            dgv.Columns[dc[0]].Visible = false;
+                        }
+                        else
+                        {
+                            dgv.Columns.Add(CommDataGridViewColumn.setDataGridViewColumn(dc[3], dc[0], dc[1], CommFunc.ConvertDBNullToInt32(dc[2]), true, dc[4], dc[5]));
+                        }
+                    }
+                }
+            }
+        }
+
+        private string[] DGVs_SetText()
+        {
+            string[] dgvsText = null;
+            string sqlText = "";
+            // Each grid entry has the form "ControlName:col;col;...". Each column is
+            // "Name,HeaderText,Width,type,DataPropertyName" with an optional sixth field.
+            sqlText += "\r\nDGV1";
+            sqlText += ":d1FItemID,序号,60,text,FItemID,false";
+            sqlText += ";d1FPayID,结算类型ID,90,text,FPayID,false";
+            sqlText += ";d1FCode,参数编码,140,text,FCode,false";
+            sqlText += ";d1FChecked,是否可修改,80,chk,FChecked,false";
+            sqlText += ";d1FName,参数名称,140,text,FName";
+            sqlText += ";d1FVales,参数值,160,text,FVales";
+            sqlText += ";d1FRemark,参数说明,140,text,FRemark";
+            sqlText += ";d1FDatatype,参数类型,120,text,FDatatype,false";
+            sqlText += ";d1FExplanation,摘要,120,text,FExplanation,false";
+            sqlText += "\r\nDGV2";
+            sqlText += ":d2FItemID,序号,60,text,FItemID,false";
+            sqlText += ";d2FPayID,结算类型ID,100,text,FPayID,false";
+            sqlText += ";d2PayTypeInfo,结算类型,100,cbox,PayTypeInfo";
+            sqlText += ";d2FCode,结算方式,100,text,FCode";
+            sqlText += ";d2FName,票据类型,120,text,FName";
+            sqlText += ";d2FVales,本方银行帐号,150,text,FVales";
+            sqlText += ";d2FChecked,是否可修改,80,chk,FChecked";
+            sqlText += ";d2FIsDetail,是否交款明细,90,chk,FIsDetail";
+            sqlText += ";d2FExplanation,摘要,100,text,FExplanation";
+            sqlText += ";d2FRemark,备注,80,text,FRemark,false";
+            sqlText += ";d2FDatatype,参数类型,120,text,FDatatype,false";
+            // The text is split on the single characters '\r' and '\n', so each "\r\n" gives an
+            // empty entry. For example, "\r\nDGV1:..." splits into "", "" and "DGV1:...".
+            // setDataGrid skips these blanks.
+            dgvsText = sqlText.Split("\r\n".ToCharArray());
+            return dgvsText;
+        }
+
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        //保存数据
+        private void SaveVipPriceSet()
+        {
+            string strSql = "";
+            int iFDataType = 0;
+            int iFOrderBy = 0;
+
+            try
+            {
+                // Each row sets one column on every Parameter_Pos row. Type 1 sets
+                // mFVipPrice_Base, 2 sets mFVipPrice_Prom and 3 sets mFVipPrice_TDis, each to that
+                // row's FOrderBy.
+                for (int i = 0; i < gridList.Rows.Count; i++)
+                {
+                    iFDataType = CommFunc.ConvertDBNullToInt32(gridList.Rows[i].Cells["FDataType"].Value);
+                    iFOrderBy = CommFunc.ConvertDBNullToInt32(gridList.Rows[i].Cells["FOrderBy"].Value);
+
+                    if (iFDataType == 1) //零售价
+                    {
+                        // FOrderBy is parsed as an int and formatted straight into the SQL text.
+                        strSql = string.Format("Update Parameter_Pos Set mFVipPrice_Base = {0}", iFOrderBy);
+                    }
+                    else if (iFDataType == 2) //促销价
+                    {
+                        strSql = string.Format("Update Parameter_Pos Set mFVipPrice_Prom = {0}", iFOrderBy);
+                    }
+                    else if (iFDataType == 3) //会员等级单品价
+                    {
+                        strSql = string.Format("Update Parameter_Pos Set mFVipPrice_TDis = {0}", iFOrderBy);
+                    }
+                    DataHelperLocal.ExecuteSQL(strSql);
+                }
+
+            }
+            catch (Exception ef)
+            { 
+                MessageBox.Show(ef.Message);
+            }
+        }
+
+        private void btnSave_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // An empty address is turned away here, before the Substring calls below index its
+                // last character.
+                if (this.txtWebServiceUrl.Text == "")
+                {
+                    MessageBox.Show("后台登录地址不能为空!");
+                    return;
+                }
+
+                // Batch upload (index 1) is not allowed while the member chain mode is index 3 or
+                // 4, the platform member options.
+                if (cbm_mFUpdataType.SelectedIndex == 1 && (cbomFMemberRmoFlag.SelectedIndex == 3 || cbomFMemberRmoFlag.SelectedIndex == 4))  //平台会员
+                {
+                    MessageBox.Show("会员连锁方式为平台会员时，不能选择批量上传数据!");
+                    return;
+                }
+
+                string strAddr = CommFunc.ConvertDBNullToString(this.txtWebServiceUrl.Text);
+                var strFlag = strAddr.Substring(strAddr.Length - 1, 1);
+                if (strFlag == "/")
+                    strAddr = strAddr.Substring(0, strAddr.Length - 1);
+                strFlag = strAddr.Substring(strAddr.Length - 1, 1);
+
+                if (strFlag == "/")
+                {
+                    MessageBox.Show("请填写正确的后台登录地址!");
+                    return;
+                }
+
+                // Payment type index 10 needs a registered terminal id before anything can be
+                // saved.
+                if (cmomFPay_type.SelectedIndex == 10 && string.IsNullOrEmpty(txt_terminalId.Text))
+                {
+                    MessageBox.Show("请注册设备!");
+                    return;
+                }
+
+                // The trimmed address is written back to the text box so that the value saved
+                // below has no trailing slash.
+                this.txtWebServiceUrl.Text = strAddr;
+
+                // The Pos and main parameters are saved first, and the member price rules after
+                // them. The SysClass reload and the WeiXin and INI writes only run once these
+                // calls have returned.
+                A_SaveParaPos();
+                A_SaveParaMain();
+
+                SaveVipPriceSet();
+
+                SysClass sysClass = new SysClass();
+                sysClass.SetLedPara();
+                sysClass.GetSysPara();
+                A_setWeiXinPara();
+                // The company name goes to the Local/UserCorp key of the INI file, not to the
+                // database.
+                API.IniWriteValue("Local", "UserCorp", this.txt_CorpName.Text, API.sIniFile);
+                SaveDefaultPrint();
+
+                MessageBox.Show("保存成功！");
+            }
+            catch (SqlException ef)
+            {
+                MessageBox.Show("错误：" + ef.Message);
+            }
+        }
+
+        private void SaveDefaultPrint()
+        {
+            // The default printer entry is written only when a print device is selected. Otherwise
+            // the existing INI value stays as it is.
+            if (cbPrintDevice.SelectedItem != null)
+            {
+                string deviceCode = cbPrintDevice.SelectedItem.ToString();
+                API.IniWriteValue("Printer", "default", deviceCode, API.sIniFile);
+            }
+        }
+    }
+}
