@@ -1,21 +1,13 @@
 using BaseLib;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using UPOP;
-using Loading;
 using Model;
-using PluSoft;
-using POS.Modle;
-using SdIc.Com.Aisino.Fp.Aclient.Component;
-using SDK.Common;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Management;
 using System.Linq;
 using System.Windows.Forms;
-using Com.Elvanix.ModelHisCash;
-using Com.Elvanix.CallServices;
 using ControlLib;
 using Yitter.IdGenerator;
 

@@ -13,7 +13,6 @@ using System.Media;
 using KSSecurity;
 using ControlLib;
 using Newtonsoft.Json;
-using Model.Tran;
 
 
 namespace POS

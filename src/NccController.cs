@@ -1,4 +1,3 @@
-using Loading;
 using Model;
 using Newtonsoft.Json;
 using System;

@@ -10,12 +10,8 @@ using ControlLib;
 using System.Management;
 using System.IO.Ports;
 
-using LitJson;
 
-using Loading;
 using Model;
-using POS.Printer;
-using POS.Printer.Model;
 
 namespace POS
 {

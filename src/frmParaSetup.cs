@@ -453,5 +453,20 @@ namespace POS
                 API.IniWriteValue("Printer", "default", deviceCode, API.sIniFile);
             }
         }
+
+        private void A_SaveParaPos()
+        {
+            throw new NotImplementedException("issue 13");
+        }
+
+        private void A_SaveParaMain()
+        {
+            throw new NotImplementedException("issue 13");
+        }
+
+        private void A_setWeiXinPara()
+        {
+            throw new NotImplementedException("issue 13");
+        }
     }
 }

@@ -9,9 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using BaseLib;
 using ControlLib;
-using Dal;
 using Newtonsoft.Json;
-using PluSoft.Win;
 
 
 namespace POS

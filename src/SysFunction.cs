@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+
+namespace POS
+{
+    /// <summary>
+    /// 业务公用函数：取价、单号、金额精度、日志
+    /// </summary>
+    public class SysFunction
+    {
+        #region 类型转换
+        public static int ConvertToInt(object value)
+        {
+            return CommFunc.ConvertDBNullToInt32(value);
+        }
+
+        public static decimal ConvertToDecimal(object value)
+        {
+            return CommFunc.ConvertDBNullToDecimal(value);
+        }
+
+        public static string ConvertToString(object value)
+        {
+            return CommFunc.ConvertDBNullToString(value);
+        }
+        #endregion
+
+        #region 单号与流水号
+        /// <summary>
+        /// 明细行的唯一行号 rowId
+        /// </summary>
+        public static string GetBillNo()
+        {
+            return Yitter.IdGenerator.YitIdHelper.NextId().ToString();
+        }
+
+        /// <summary>
+        /// 当天的下一个单号：前缀 + yyyyMMdd + 4位流水
+        /// </summary>
+        public string GetBillNo(string prefix, string table, string field)
+        {
+            string head = prefix + DateTime.Now.ToString("yyyyMMdd");
+            DataTable dt = DataHelperLocal.GetDataTable("select max(" + field + ") from " + table + " where " + field + " like @head",
+                new SqlParameter("@head", head + "%"));
+            string last = CommFunc.ConvertDBNullToString(dt.Rows[0][0]);
+            int seq = last.Length >= head.Length + 4 ? CommFunc.ConvertDBNullToInt32(last.Substring(head.Length, 4)) : 0;
+            return head + (seq + 1).ToString("0000");
+        }
+
+        public static string GetBillNo_Rmo(string prefix, string table, string field)
+        {
+            throw new NotImplementedException("issue 9");
+        }
+
+        /// <summary>
+        /// 下一个流水号：最大值 + 1
+        /// </summary>
+        public int GetMaxID(string table, string field)
+        {
+            DataTable dt = DataHelperLocal.GetDataTable("select isnull(max(" + field + "),0)+1 from " + table);
+            return CommFunc.ConvertDBNullToInt32(dt.Rows[0][0]);
+        }
+
+        public static string GetClassBillNo(int classId)
+        {
+            throw new NotImplementedException("issue 8");
+        }
+
+        public static int GetHeaQClassID(int classId)
+        {
+            throw new NotImplementedException("issue 9");
+        }
+        #endregion
+
+        #region 金额精度
+        /// <summary>
+        /// 行金额按金额精度（Parameter_Pos.mFPrDecimal）四舍五入
+        /// </summary>
+        public decimal GetRealAmountRow(decimal amount)
+        {
+            return Math.Round(amount, SysVar.iPrDecimal, MidpointRounding.AwayFromZero);
+        }
+
+        public decimal GetRealAmount(decimal amount)
+        {
+            throw new NotImplementedException("issue 9");
+        }
+
+        public decimal ChinaRound(decimal value, int digits)
+        {
+            throw new NotImplementedException("issue 9");
+        }
+
+        /// <summary>
+        /// 非生鲜商品的数量小数位不能多于 Parameter_Pos.mFDcPointQtyUn
+        /// </summary>
+        public static bool VerifyQtyScale(double qty, int priceMode)
+        {
+            decimal dQty = (decimal)qty;
+            return dQty == Math.Round(dQty, SysVar.iDcPointQtyUn);
+        }
+
+        /// <summary>
+        /// 条码前13位的 EAN-13 校验位
+        /// </summary>
+        public static bool GetCodeBarVerify(string barcode)
+        {
+            if (barcode.Length < 13) return false;
+            int sum = 0;
+            for (int i = 0; i < 12; i++)
+            {
+                if (!char.IsDigit(barcode[i])) return false;
+                sum += (barcode[i] - '0') * (i % 2 == 0 ? 1 : 3);
+            }
+            return barcode[12] - '0' == (10 - sum % 10) % 10;
+        }
+        #endregion
+
+        #region 取价
+        /// <summary>
+        /// 特价：门店当前有效的调价单中调价方式为 1 的最新价格，promType 为 2；没有特价时返回当前价
+        /// </summary>
+        public decimal GetSpPrice(int stockId, int itemId, decimal qty, decimal listPrice, decimal currentPrice, ref int promType)
+        {
+            DataTable dt = DataHelperLocal.GetDataTable(@"select top 1 VSPMx_ndj from SalesPriceAdjust
+                where MFitemID=@item and VSP_stid=@stock and VSPAdjustMode=1 and VSPstate=1 and VSP_StarDt<=getdate() and VSP_EndDt>=getdate()
+                order by MEntryID desc", new SqlParameter("@item", itemId), new SqlParameter("@stock", stockId));
+            decimal spPrice = dt.Rows.Count > 0 ? CommFunc.ConvertDBNullToDecimal(dt.Rows[0]["VSPMx_ndj"]) : 0;
+            if (spPrice <= 0) return currentPrice;
+            promType = 2;
+            return spPrice;
+        }
+
+        public decimal GetVipPrice(int vipId, int itemId, decimal listPrice, ref int promType)
+        {
+            throw new NotImplementedException("issue 11");
+        }
+
+        /// <summary>
+        /// 满足优惠条件的按优惠价计算：取特价与数量折扣（t_GoodsPromotion，数量达到 FMinQty 时按 FDiscount 打折，
+        /// code 为 GOODS_NUM_DISCOUNT）中较低者，都不低于当前价时返回当前价；discountRate 为最终价格相对零售价的折扣
+        /// </summary>
+        public decimal GetPromotionPriceByConditon(int stockId, int itemId, decimal qty, decimal listPrice, decimal currentPrice, int przdm, ref int promType, ref decimal discountRate, ref int promNo, ref string code)
+        {
+            int spPromType = promType;
+            decimal price = Math.Min(currentPrice, GetSpPrice(stockId, itemId, qty, listPrice, currentPrice, ref spPromType));
+            if (price < currentPrice) promType = spPromType;
+            code = "";
+
+            DataTable dt = DataHelperLocal.GetDataTable(@"select top 1 FID, FDiscount from t_GoodsPromotion
+                where FItemID=@item and FStockID=@stock and FMinQty<=@qty and FBeginDate<=getdate() and FEndDate>=getdate()
+                order by FDiscount", new SqlParameter("@item", itemId), new SqlParameter("@stock", stockId), new SqlParameter("@qty", qty));
+            if (dt.Rows.Count > 0)
+            {
+                decimal discount = CommFunc.ConvertDBNullToDecimal(dt.Rows[0]["FDiscount"]);
+                decimal qtyPrice = Math.Round(listPrice * discount, 2, MidpointRounding.AwayFromZero);
+                if (qtyPrice < price)
+                {
+                    promNo = CommFunc.ConvertDBNullToInt32(dt.Rows[0]["FID"]);
+                    code = "GOODS_NUM_DISCOUNT";
+                    discountRate = discount;
+                    return qtyPrice;
+                }
+            }
+            discountRate = listPrice != 0 ? Math.Round(price / listPrice, 3) : 1;
+            return price;
+        }
+
+        public List<ConditonParam> GetPromotionPriceByConditon_addPrice(List<int> przdmList, List<int> itemIds)
+        {
+            throw new NotImplementedException("issue 11");
+        }
+
+        /// <summary>
+        /// 改数量前把行的单价恢复为零售价，重新计算从零售价开始
+        /// </summary>
+        public void GetPriceRecover(DataRow row)
+        {
+            row["mFActualPrice"] = row["mFPrice"];
+            row["mFDiscount"] = 1;
+            row["mFPromType"] = 0;
+        }
+
+        public static decimal GetLgMainGoodsPrice(int lgKInterID, decimal listPrice)
+        {
+            throw new NotImplementedException("issue 10");
+        }
+        #endregion
+
+        #region 会员与日志
+        public int SetMemberInt_Amt(int memberId, string cardNo, decimal payAmount, decimal pointsConverted, decimal realAmount, string remark)
+        {
+            throw new NotImplementedException("issue 9");
+        }
+
+        /// <summary>
+        /// 记录收银员的操作日志 t_UserLog；单据的 FBatchID 取自表头，没有表头时取自明细表（A_SetNewBill 记在其 ExtendedProperties 中）
+        /// </summary>
+        public static void A_SetUserLog(string rightCode, DataTable master, DataTable detail, DataRow row, string content)
+        {
+            object batchId = 0;
+            if (master != null && master.Rows.Count > 0) batchId = master.Rows[0]["FBatchID"];
+            else if (row != null && row.Table.ExtendedProperties.ContainsKey("FBatchID")) batchId = row.Table.ExtendedProperties["FBatchID"];
+            if (row != null) content += CommFunc.ConvertDBNullToString(row["mFName"]);
+            DataHelperLocal.ExecuteSQL(@"insert into t_UserLog (FRightCode, FUserID, FClassID, FStockID, FDate, FContent, FBatchID)
+                values (@right, @user, @class, @stock, getdate(), @content, @batch)",
+                new SqlParameter("@right", rightCode), new SqlParameter("@user", SysVar.iUserID), new SqlParameter("@class", SysVar.iClassID),
+                new SqlParameter("@stock", SysVar.iStockID), new SqlParameter("@content", content), new SqlParameter("@batch", batchId));
+        }
+
+        public static void WriteTRServiceLog(string key, string code, string request, string response, int status)
+        {
+            throw new NotImplementedException("issue 8");
+        }
+
+        public static void WriteWxPayLog(string text, int kind, int status, bool isError)
+        {
+            throw new NotImplementedException("issue 9");
+        }
+        #endregion
+    }
+
+    /// <summary>
+    /// 加价购的可选商品
+    /// </summary>
+    public class ConditonParam
+    {
+        public int FItemID { get; set; }
+        public decimal Price { get; set; }
+    }
+}

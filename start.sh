@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Starts the SQL Server replacement (stubs/SqlServer) on 127.0.0.1:14330 with the store database in
+# data/, then the POS program (src/POS.ini points at that port). Stops the server when POS exits.
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build stubs/SqlServer -v q -nologo
+dotnet build src -v q -nologo
+mkdir -p data
+dotnet stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll --port 14330 --data data --script POS=db/schema.sql &
+server=$!
+trap 'kill $server' EXIT
+sleep 2
+MONO_IOMAP=all mono src/bin/Debug/net48/POS.exe
