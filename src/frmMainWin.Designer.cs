@@ -43,7 +43,7 @@ namespace POS
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle7 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle8 = new System.Windows.Forms.DataGridViewCellStyle();
             this.binMaster = new System.Windows.Forms.BindingSource(this.components);
-            this.binDetail = new System.Windows.Forms.BindingSource(this.components);
+            this.binDetail = new ControlLib.KsBindingSource(this.components);
             this.pnlTop = new System.Windows.Forms.Panel();
             this.lblVIP = new System.Windows.Forms.Label();
             this.txtCardNo = new System.Windows.Forms.TextBox();
