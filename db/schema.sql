@@ -182,6 +182,19 @@ CREATE TABLE t_GoodsPromotion (
 )
 GO
 
+-- t_GoodsGift: buy FMinQty of the goods whose Przdm is FPrzdm, get FGiftQty of FGiftItemID free (frmMainWin AddGiftRow)
+CREATE TABLE t_GoodsGift (
+    FID int IDENTITY(1,1) PRIMARY KEY,
+    FPrzdm int NOT NULL DEFAULT (0),
+    FStockID int NOT NULL DEFAULT (0),
+    FMinQty decimal(18,4) NOT NULL DEFAULT (0),
+    FGiftItemID int NOT NULL DEFAULT (0),
+    FGiftQty decimal(18,4) NOT NULL DEFAULT (0),
+    FBeginDate datetime NULL,
+    FEndDate datetime NULL
+)
+GO
+
 -- SalesPriceAdjust: store price adjustments, newest MEntryID wins (FrmMainWin.xaml AddDataRow, frmMainWin AddDataRow_Bl, SysFunction.GetSpPrice)
 CREATE TABLE SalesPriceAdjust (
     MEntryID int NOT NULL PRIMARY KEY,
@@ -572,6 +585,17 @@ VALUES (
 INSERT INTO Storage (stid, stzdm, stmc, posOrdersRewardProportion) VALUES (1, N'001', N'本店', NULL)
 INSERT INTO PayTypeInfo (mpayid, mpayzdm, mpayname, mpaylbmc, mKeyChr, mKeyWord, mpayindex, FDeleted) VALUES (0, N'01', N'现金', N'现金', N'F1', 112, 0, 0)
 INSERT INTO PayTypeInfo (mpayid, mpayzdm, mpayname, mpaylbmc, mKeyChr, mKeyWord, mpayindex, FDeleted) VALUES (5, N'05', N'银行卡', N'银行卡', N'F2', 113, 2, 0)
+GO
+
+-- t_PosHand: bills put aside with F11 and taken back with F12, the bill's tables as XML (frmMainWin A_SetDataHand/A_GetDataHand)
+CREATE TABLE t_PosHand (
+    FHandID int IDENTITY(1,1) PRIMARY KEY,
+    FUserID int NOT NULL DEFAULT (0),
+    FHandDate datetime NULL,
+    FAmount decimal(18,2) NOT NULL DEFAULT (0),
+    FMasterXml nvarchar(max) NULL,
+    FDetailXml nvarchar(max) NULL
+)
 GO
 
 -- pr_GetClassData: a shift's summary, one row per payment type with the shift's totals on each row

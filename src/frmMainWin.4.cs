@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
+using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -210,10 +211,17 @@ namespace POS
 
         private void btnGoodsType_Click(object sender, EventArgs e)
         {
+            A_BindGoods(DataHelperLocal.GetDataTable("select FItemID, prmc from ProductK where prlbID=@lb and isuse>0 and isuse<>3 order by FNumber",
+                new SqlParameter("@lb", ((KsButton)sender).Tag)));
+        }
+
+        /// <summary>
+        /// 商品按钮（FItemID、prmc），前面一个返回类别的按钮
+        /// </summary>
+        private void A_BindGoods(DataTable dt)
+        {
             pnlGoods_List.Controls.Clear();
             pnlGoods_List.Controls.Add(A_NewGoodsButton("返回", 0, (s, a) => BindGoodsType()));
-            DataTable dt = DataHelperLocal.GetDataTable("select FItemID, prmc from ProductK where prlbID=@lb and isuse>0 and isuse<>3 order by FNumber",
-                new SqlParameter("@lb", ((KsButton)sender).Tag));
             foreach (DataRow dr in dt.Rows)
             {
                 pnlGoods_List.Controls.Add(A_NewGoodsButton(CommFunc.ConvertDBNullToString(dr["prmc"]), dr["FItemID"], btnGoodsItem_Click));
@@ -292,47 +300,167 @@ namespace POS
         #region 行与单据操作
         private void btnAmount_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 7");
+            A_ShowInputForm("请输入金额", 3);
         }
 
         private void btnDisAll_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 7");
+            A_ShowInputForm("请输入整单折扣", 5);
         }
 
+        /// <summary>
+        /// 取消整张单据
+        /// </summary>
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 7");
+            if (binDetail.Count == 0) return;
+            if (MessageBox.Show("确定要取消当前单据吗?", "请问：", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK) return;
+            SysFunction.A_SetUserLog("mDeleteARow", (DataTable)binMaster.DataSource, null, null, "取消单据=>金额" + lbMoney.Text);
+            A_SetNewBill();
         }
 
+        /// <summary>
+        /// 其他功能菜单
+        /// </summary>
         private void btnOther_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 7");
+            ContextMenuStrip menu = new ContextMenuStrip();
+            menu.Items.Add("参数设置", null, (s, a) => A_SetParaSetup());
+            menu.Show(btnOther, new Point(0, 0));
         }
 
-        private void A_SetDataReback(int mode)
+        /// <summary>
+        /// 参数设置，需要 mParaSetup 权限
+        /// </summary>
+        private void A_SetParaSetup()
         {
-            throw new NotImplementedException("issue 7");
+            if (!A_GetRsPos("mParaSetup", true, 0, true)) return;
+            frmParaSetup frm = new frmParaSetup();
+            frm.ShowDialog();
+            frm.Dispose();
         }
 
-        private void A_SetDataHand()
-        {
-            throw new NotImplementedException("issue 7");
-        }
-
-        private void A_GetDataHand()
-        {
-            throw new NotImplementedException("issue 7");
-        }
-
-        private void A_GetGoods(string filter)
-        {
-            throw new NotImplementedException("issue 7");
-        }
-
+        /// <summary>
+        /// 帮助：功能键一览
+        /// </summary>
         private void A_GetHelpFrm()
         {
-            throw new NotImplementedException("issue 7");
+            MessageBox.Show("Enter 确定/结算  * 数量  Home 单价  End 金额  / 折扣  = 整单折扣  Del 删除  + 重打小票\r\n" +
+                "F2 整单退货  F3 单品退货  F4 赠送  F5 选择商品  F6 取消单据  F7 会员  F8 开钱箱  F9 付款\r\n" +
+                "F10 数据交换  F11 暂存单据  F12 取出暂存  PgUp 交班  PgDn 营业员  Ins 其他功能  Esc 退出", "帮助");
+        }
+
+        /// <summary>
+        /// 按小票退货：输入原小票单号，mode 0 退整单，mode 1 再输入商品编码退单品；
+        /// 退货行数量金额为负，表头 FSourceInterID 为原单，明细 mFScEntryID 为原单明细
+        /// </summary>
+        private void A_SetDataReback(int mode)
+        {
+            string sBillNo = A_InputText("请输入退货小票单号：");
+            if (sBillNo == "") return;
+            DataTable dtSource = DataHelperLocal.GetDataTable("select KInterID from Pr_PosK where PBillNo=@no", new SqlParameter("@no", sBillNo));
+            if (dtSource.Rows.Count == 0)
+            {
+                MessageBox.Show("没有此小票,请检查!", "提示");
+                return;
+            }
+            string sql = "select * from Pr_PosMx where MInterID=@id and mFPOSType<>-1";
+            string sCode = mode == 1 ? A_InputText("请输入退货商品编码：") : "";
+            if (mode == 1) sql += " and (mFNumber=@code or mFCode=@code)";
+            DataTable dtLines = DataHelperLocal.GetDataTable(sql, new SqlParameter("@id", dtSource.Rows[0]["KInterID"]), new SqlParameter("@code", sCode));
+            if (dtLines.Rows.Count == 0)
+            {
+                MessageBox.Show("原小票中没有可退的商品!", "提示");
+                return;
+            }
+
+            A_SetNewBill();
+            ((DataRowView)binMaster.Current).Row["FSourceInterID"] = dtSource.Rows[0]["KInterID"];
+            DataTable dtDetail = (DataTable)binDetail.DataSource;
+            foreach (DataRow drSource in dtLines.Rows)
+            {
+                DataRow dr = dtDetail.Rows.Add(drSource.ItemArray);
+                dr["MInterID"] = 0;
+                dr["mFScEntryID"] = drSource["MEntryID"];
+                dr["mFPOSType"] = -1;
+                foreach (string col in new[] { "mFQty", "mFAmount", "mFActualAmount", "mFDisAmount", "mFReduceAmount" })
+                    dr[col] = -CommFunc.ConvertDBNullToDecimal(drSource[col]);
+            }
+            txtGetQty.Text = "-1";
+        }
+
+        private string A_InputText(string sText)
+        {
+            frmInputTxt frm = new frmInputTxt();
+            frm.lbFlag.Text = sText;
+            string sResult = frm.ShowDialog() == DialogResult.OK ? frm.txtSendKey.Text.Trim() : "";
+            frm.Dispose();
+            return sResult;
+        }
+
+        /// <summary>
+        /// 暂存单据（t_PosHand），最多 Parameter_Pos.PosTemp_Max 张
+        /// </summary>
+        private void A_SetDataHand()
+        {
+            if (binDetail.Count == 0)
+            {
+                MessageBox.Show("没有要暂存的商品!", "提示");
+                return;
+            }
+            int iMax = CommFunc.ConvertDBNullToInt32(DataHelperLocal.GetDataTable("select PosTemp_Max from Parameter_Pos").Rows[0][0]);
+            if (DataHelperLocal.GetDataTable("select FHandID from t_PosHand").Rows.Count >= iMax)
+            {
+                MessageBox.Show("暂存单据已达上限(" + iMax + "张)!", "提示");
+                return;
+            }
+            DataHelperLocal.ExecuteSQL("insert into t_PosHand (FUserID, FHandDate, FAmount, FMasterXml, FDetailXml) values (@user, getdate(), @amount, @master, @detail)",
+                new SqlParameter("@user", SysVar.iUserID), new SqlParameter("@amount", CommFunc.ConvertDBNullToDecimal(lbMoney.Text)),
+                new SqlParameter("@master", A_GetXml((DataTable)binMaster.DataSource)), new SqlParameter("@detail", A_GetXml((DataTable)binDetail.DataSource)));
+            A_SetNewBill();
+        }
+
+        /// <summary>
+        /// 取出最近暂存的单据
+        /// </summary>
+        private void A_GetDataHand()
+        {
+            if (binDetail.Count > 0)
+            {
+                MessageBox.Show("当前单据未结帐，不能取出暂存单据!", "提示");
+                return;
+            }
+            DataTable dt = DataHelperLocal.GetDataTable("select top 1 FHandID, FMasterXml, FDetailXml from t_PosHand order by FHandID desc");
+            if (dt.Rows.Count == 0)
+            {
+                MessageBox.Show("没有暂存的单据!", "提示");
+                return;
+            }
+            A_SetNewBill();
+            DataTable dtMaster = (DataTable)binMaster.DataSource;
+            dtMaster.Rows.Clear();
+            dtMaster.ReadXml(new StringReader(CommFunc.ConvertDBNullToString(dt.Rows[0]["FMasterXml"])));
+            binMaster.MoveFirst();
+            ((DataTable)binDetail.DataSource).ReadXml(new StringReader(CommFunc.ConvertDBNullToString(dt.Rows[0]["FDetailXml"])));
+            DataHelperLocal.ExecuteSQL("delete from t_PosHand where FHandID=@id", new SqlParameter("@id", dt.Rows[0]["FHandID"]));
+        }
+
+        private static string A_GetXml(DataTable dt)
+        {
+            StringWriter sw = new StringWriter();
+            dt.WriteXml(sw);
+            return sw.ToString();
+        }
+
+        /// <summary>
+        /// 选择商品：切换到商品列表，列出编码、条码或名称符合的商品，点选后加入单据；没有条件时列出类别
+        /// </summary>
+        private void A_GetGoods(string sFilter)
+        {
+            if (!pnlGoods_List.Visible) A_SetGoodsSel(false);
+            if (sFilter == "") return;
+            A_BindGoods(DataHelperLocal.GetDataTable("select FItemID, prmc from ProductK where isuse>0 and isuse<>3 and (FNumber=@code or prtm=@code or prmc like @name) order by FNumber",
+                new SqlParameter("@code", sFilter), new SqlParameter("@name", "%" + sFilter + "%")));
         }
         #endregion
 
@@ -374,9 +502,31 @@ namespace POS
             throw new NotImplementedException("issue 11");
         }
 
+        /// <summary>
+        /// 买赠：按商品的赠品依据 przdm 在 t_GoodsGift 中的有效活动，每买满 FMinQty 送 FGiftQty 个赠品，赠品行挂在 sourceRowId 行下；
+        /// rebuild 时先去掉该行原有的赠品行
+        /// </summary>
         private void AddGiftRow(decimal qty, int przdm, long sourceRowId, bool rebuild)
         {
-            throw new NotImplementedException("issue 11");
+            DataTable dtDetail = (DataTable)binDetail.DataSource;
+            if (rebuild)
+            {
+                foreach (DataRow dr in dtDetail.Select("mFDataType = 88 and sourceRowId = " + sourceRowId)) dtDetail.Rows.Remove(dr);
+            }
+            DataTable dt = DataHelperLocal.GetDataTable(@"select FGiftItemID, FMinQty, FGiftQty from t_GoodsGift
+                where FPrzdm=@przdm and FStockID=@stock and FMinQty>0 and FBeginDate<=getdate() and FEndDate>=getdate()",
+                new SqlParameter("@przdm", przdm), new SqlParameter("@stock", SysVar.iStockID));
+            int iPrzdm = currentAddPrzdm;
+            decimal dQty = currentAddPrzdmQty;
+            long lRowId = currentRowId;
+            foreach (DataRow dr in dt.Rows)
+            {
+                decimal dGiftQty = Math.Floor(Math.Abs(qty) / CommFunc.ConvertDBNullToDecimal(dr["FMinQty"])) * CommFunc.ConvertDBNullToDecimal(dr["FGiftQty"]);
+                if (dGiftQty > 0) AddDataRow(CommFunc.ConvertDBNullToString(dr["FGiftItemID"]), 1, dGiftQty, false, true, sourceRowId);
+            }
+            currentAddPrzdm = iPrzdm;
+            currentAddPrzdmQty = dQty;
+            currentRowId = lRowId;
         }
 
         private void A_SetMemberCustDisp(bool show, int kind)
