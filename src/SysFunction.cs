@@ -44,14 +44,24 @@ namespace POS
             string head = prefix + DateTime.Now.ToString("yyyyMMdd");
             DataTable dt = DataHelperLocal.GetDataTable("select max(" + field + ") from " + table + " where " + field + " like @head",
                 new SqlParameter("@head", head + "%"));
-            string last = CommFunc.ConvertDBNullToString(dt.Rows[0][0]);
-            int seq = last.Length >= head.Length + 4 ? CommFunc.ConvertDBNullToInt32(last.Substring(head.Length, 4)) : 0;
-            return head + (seq + 1).ToString("0000");
+            return NextBillNo(head, dt);
         }
 
+        /// <summary>
+        /// 总部库中当天的下一个单号
+        /// </summary>
         public static string GetBillNo_Rmo(string prefix, string table, string field)
         {
-            throw new NotImplementedException("issue 9");
+            string head = prefix + DateTime.Now.ToString("yyyyMMdd");
+            DataTable dt = RmoWebService.GetPosDataTableBySql("select max(" + field + ") from " + table + " where " + field + " like '" + head + "%'");
+            return dt == null ? "" : NextBillNo(head, dt);
+        }
+
+        private static string NextBillNo(string head, DataTable dtMax)
+        {
+            string last = CommFunc.ConvertDBNullToString(dtMax.Rows[0][0]);
+            int seq = last.Length >= head.Length + 4 ? CommFunc.ConvertDBNullToInt32(last.Substring(head.Length, 4)) : 0;
+            return head + (seq + 1).ToString("0000");
         }
 
         /// <summary>
@@ -68,9 +78,13 @@ namespace POS
             throw new NotImplementedException("issue 8");
         }
 
+        /// <summary>
+        /// 班次在总部的 ID（Pr_PosClass.FHeaQ_InterID）
+        /// </summary>
         public static int GetHeaQClassID(int classId)
         {
-            throw new NotImplementedException("issue 9");
+            DataTable dt = DataHelperLocal.GetDataTable("select FHeaQ_InterID from Pr_PosClass where KInterID=@id", new SqlParameter("@id", classId));
+            return dt.Rows.Count > 0 ? CommFunc.ConvertDBNullToInt32(dt.Rows[0][0]) : 0;
         }
         #endregion
 
@@ -83,14 +97,20 @@ namespace POS
             return Math.Round(amount, SysVar.iPrDecimal, MidpointRounding.AwayFromZero);
         }
 
+        /// <summary>
+        /// 单据应收金额按金额精度（Parameter_Pos.mFPrDecimal）四舍五入
+        /// </summary>
         public decimal GetRealAmount(decimal amount)
         {
-            throw new NotImplementedException("issue 9");
+            return Math.Round(amount, SysVar.iPrDecimal, MidpointRounding.AwayFromZero);
         }
 
+        /// <summary>
+        /// 四舍五入
+        /// </summary>
         public decimal ChinaRound(decimal value, int digits)
         {
-            throw new NotImplementedException("issue 9");
+            return Math.Round(value, digits, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
@@ -190,9 +210,16 @@ namespace POS
         #endregion
 
         #region 会员与日志
+        /// <summary>
+        /// 积分抵现：从总部和本地的会员积分中扣除抵现所用的积分，失败返回 0
+        /// </summary>
         public int SetMemberInt_Amt(int memberId, string cardNo, decimal payAmount, decimal pointsConverted, decimal realAmount, string remark)
         {
-            throw new NotImplementedException("issue 9");
+            string sql = string.Format("update VIP_UserInfo set mSpareFs = mSpareFs - {0} where VIP_InterID = {1}", pointsConverted, memberId);
+            if (RmoWebService.SetPosExecuteSQL(sql) != "") return 0;
+            DataHelperLocal.ExecuteSQL("update VIP_UserInfo set mSpareFs = mSpareFs - @points where VIP_InterID = @id",
+                new SqlParameter("@points", pointsConverted), new SqlParameter("@id", memberId));
+            return 1;
         }
 
         /// <summary>
@@ -215,9 +242,12 @@ namespace POS
             throw new NotImplementedException("issue 8");
         }
 
+        /// <summary>
+        /// 记录一笔销售的取价与支付日志（Log\PayLog_yyyyMMdd.txt）
+        /// </summary>
         public static void WriteWxPayLog(string text, int kind, int status, bool isError)
         {
-            throw new NotImplementedException("issue 9");
+            SysClass.WriteLog("PayLog", text);
         }
         #endregion
     }

@@ -529,9 +529,12 @@ namespace POS
             currentRowId = lRowId;
         }
 
+        /// <summary>
+        /// 客显：显示会员时送出单据合计，否则清零
+        /// </summary>
         private void A_SetMemberCustDisp(bool show, int kind)
         {
-            throw new NotImplementedException("issue 11");
+            new SysClass().SetLedShow(show ? CommFunc.ConvertDBNullToDecimal(txtTotalAmt.Text).ToString("#0.00") : "0.00", kind);
         }
         #endregion
     }

@@ -1,26 +1,27 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Data;
 using System.Windows.Forms;
 
 namespace POS
 {
     /// <summary>
-    /// 会员积分抵现
+    /// 会员积分抵现：显示会员积分和可抵现金额，收银员在 txtSendKey 中确认本次抵现金额
     /// </summary>
     public partial class frmSelVipConvert : Form
     {
-        public TextBox txtTotalConvertAmt;
-        public TextBox txtThisConvertAmt;
-        public TextBox txtSendKey;
-        public TextBox txtIMemberntegral;
-        public TextBox txtName;
-        public TextBox txtAmount;
-
         public frmSelVipConvert()
         {
-            throw new NotImplementedException("issue 9");
+            InitializeComponent();
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            decimal dConvert = CommFunc.ConvertDBNullToDecimal(txtSendKey.Text);
+            if (dConvert < 0 || dConvert > CommFunc.ConvertDBNullToDecimal(txtThisConvertAmt.Text))
+            {
+                MessageBox.Show("抵现金额不能超过本次可抵现金额!", "提示");
+                return;
+            }
+            DialogResult = DialogResult.OK;
         }
     }
 }

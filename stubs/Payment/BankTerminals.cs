@@ -1,37 +1,35 @@
 // Stand-ins for the bank-card terminals (UnionPay MIS, Allinpay, PF) and the IC card reader, devices
-// that can't be had here.
+// that can't be had here: a terminal declines unless a test set PayGateway.NextTransactionID; the
+// card reader finds no card.
 using System;
-using System.Windows.Forms;
 
 namespace POS
 {
-    public class frmSetBankCard : Form
+    public class frmSetBankCard : PayStandInForm
     {
         public string sUnitPayInfo = "";
 
         public frmSetBankCard(string amount)
         {
-            throw new NotImplementedException("issue 9");
+        }
+
+        protected override void OnPaid(string id)
+        {
+            sUnitPayInfo = TerminalReply(id);
         }
     }
 
-    public class frmSetAllInPay : Form
+    public class frmSetAllInPay : frmSetBankCard
     {
-        public string sUnitPayInfo = "";
-
-        public frmSetAllInPay(string amount, string refNo = "", string transType = "02")
+        public frmSetAllInPay(string amount, string refNo = "", string transType = "02") : base(amount)
         {
-            throw new NotImplementedException("issue 9");
         }
     }
 
-    public class frmSetBankCardPF : Form
+    public class frmSetBankCardPF : frmSetBankCard
     {
-        public string sUnitPayInfo = "";
-
-        public frmSetBankCardPF(string amount, string transCode, int payType)
+        public frmSetBankCardPF(string amount, string transCode, int payType) : base(amount)
         {
-            throw new NotImplementedException("issue 9");
         }
     }
 }
@@ -42,12 +40,14 @@ namespace CardInteface
     {
         public static bool ReadMemberCard(ref string code, ref decimal amount, ref decimal balance, ref decimal spareJe, ref string message)
         {
-            throw new NotImplementedException("issue 9");
+            message = "没有读到会员卡";
+            return false;
         }
 
         public static bool WriteMemberCard(string cardNo, ref decimal amount, ref decimal delta, ref string message, int mode)
         {
-            throw new NotImplementedException("issue 9");
+            message = "没有读到会员卡";
+            return false;
         }
     }
 }

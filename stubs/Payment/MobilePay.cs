@@ -1,8 +1,7 @@
 // Stand-ins for the mobile payment gateways (WeChat Pay micropay, the aggregators, Ping An Bank),
-// services that can't be had here.
+// services that can't be had here: unpaid unless a test set PayGateway.NextTransactionID.
 using System;
 using System.Data;
-using System.Windows.Forms;
 
 namespace POS
 {
@@ -23,25 +22,31 @@ namespace POS
 
         public static PAResp Pay(string authCode, decimal amount, string payCode, string billNo, string sendTime)
         {
-            throw new NotImplementedException("issue 9");
+            return QuerySingleOrder(billNo, sendTime);
         }
 
         public static PAResp QuerySingleOrder(string billNo, string sendTime)
         {
-            throw new NotImplementedException("issue 9");
+            string id = PayGateway.Take();
+            if (id == "") return new PAResp { Code = "4", Message = "支付未完成", Data = new PAData { OrderStatus = 4 } };
+            return new PAResp { Code = "", Message = "", Data = new PAData { OrderStatus = 1, BankOrderNo = id } };
         }
     }
 }
 
 namespace WxPay
 {
-    public class frmMicroPay : Form
+    public class frmMicroPay : POS.PayStandInForm
     {
         public string TransactionID = "";
 
         public frmMicroPay(string body, string totalFee)
         {
-            throw new NotImplementedException("issue 9");
+        }
+
+        protected override void OnPaid(string id)
+        {
+            TransactionID = id;
         }
     }
 }
@@ -53,7 +58,7 @@ namespace MobilePay
         public string Wosai_No = "";
     }
 
-    public class frmMobilePay : Form
+    public class frmMobilePay : POS.PayStandInForm
     {
         public PayResult Result = new PayResult();
         public string TransactionID = "";
@@ -61,28 +66,35 @@ namespace MobilePay
 
         public frmMobilePay(string goodsName, string amount, string billNo, int payType, string payCode, DataTable dtSlaver)
         {
-            throw new NotImplementedException("issue 9");
         }
-    }
 
-    public class frmMobilePay_AllInPay : Form
-    {
-        public string TransactionID = "";
-
-        public frmMobilePay_AllInPay(string goodsName, string amount, string billNo, int payType)
+        protected override void OnPaid(string id)
         {
-            throw new NotImplementedException("issue 9");
+            TransactionID = id;
+            Result.Wosai_No = id;
         }
     }
 
-    public class frmMobilePay_PA : Form
+    public class frmMobilePay_AllInPay : frmMobilePay
+    {
+        public frmMobilePay_AllInPay(string goodsName, string amount, string billNo, int payType) : base(goodsName, amount, billNo, payType, "", null)
+        {
+        }
+    }
+
+    public class frmMobilePay_PA : POS.PayStandInForm
     {
         public int orderStatus = 0;
         public string bankOrderNo = "";
 
         public frmMobilePay_PA(string amount, string billNo, string sendTime)
         {
-            throw new NotImplementedException("issue 9");
+        }
+
+        protected override void OnPaid(string id)
+        {
+            orderStatus = id != "" ? 1 : 4;
+            bankOrderNo = id;
         }
     }
 }
