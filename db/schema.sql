@@ -193,6 +193,16 @@ CREATE TABLE t_GoodsGift (
     FBeginDate datetime NULL,
     FEndDate datetime NULL
 )
+-- t_GoodsAddPrice: add-on purchase (加价购): with goods whose Przdm is FPrzdm on the bill, FItemID may be bought at FPrice (SysFunction.GetPromotionPriceByConditon_addPrice)
+CREATE TABLE t_GoodsAddPrice (
+    FID int IDENTITY(1,1) PRIMARY KEY,
+    FPrzdm int NOT NULL DEFAULT (0),
+    FStockID int NOT NULL DEFAULT (0),
+    FItemID int NOT NULL DEFAULT (0),
+    FPrice decimal(18,4) NOT NULL DEFAULT (0),
+    FBeginDate datetime NULL,
+    FEndDate datetime NULL
+)
 GO
 
 -- SalesPriceAdjust: store price adjustments, newest MEntryID wins (FrmMainWin.xaml AddDataRow, frmMainWin AddDataRow_Bl, SysFunction.GetSpPrice)
@@ -255,7 +265,7 @@ CREATE TABLE t_PosRights (
 )
 GO
 
--- VIP_UserInfo / VIP_Group / VIP_SpareJe: members, member groups, stored-value movements (FrmMainWin.3 A_GetVipData, frmSetBalance, SysPrint member slips)
+-- VIP_UserInfo / VIP_Group / VIP_SpareJe: members, member groups, stored-value movements (FrmMainWin.3 A_GetVipData, frmSetBalance, SysPrint member slips, frmVIPBirthdayInfo)
 CREATE TABLE VIP_UserInfo (
     VIP_InterID int NOT NULL PRIMARY KEY,
     CardNo nvarchar(50) NULL,
@@ -269,7 +279,8 @@ CREATE TABLE VIP_UserInfo (
     mSpareFs decimal(18,2) NOT NULL DEFAULT (0),
     mSpareJe decimal(18,2) NOT NULL DEFAULT (0),
     FAmountStr nvarchar(200) NULL,
-    FMallMemberID int NOT NULL DEFAULT (0)
+    FMallMemberID int NOT NULL DEFAULT (0),
+    Birthday datetime NULL
 )
 CREATE TABLE VIP_Group (
     VGItemID int NOT NULL PRIMARY KEY,
@@ -285,6 +296,13 @@ CREATE TABLE VIP_SpareJe (
     FPayTypeID int NOT NULL DEFAULT (0),
     mVIPSpareJe decimal(18,2) NOT NULL DEFAULT (0),
     mDate datetime NULL
+)
+-- t_VipPrice: member prices by member group VIP_VGID, FVGID 0 for every member (SysFunction.GetVipPrice)
+CREATE TABLE t_VipPrice (
+    FID int IDENTITY(1,1) PRIMARY KEY,
+    FItemID int NOT NULL DEFAULT (0),
+    FVGID int NOT NULL DEFAULT (0),
+    FPrice decimal(18,4) NOT NULL DEFAULT (0)
 )
 GO
 

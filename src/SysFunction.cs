@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Linq;
 
 namespace POS
 {
@@ -133,9 +134,16 @@ namespace POS
             return spPrice;
         }
 
+        /// <summary>
+        /// 会员价：t_VipPrice 中该商品对会员所在会员组（VIP_VGID，FVGID 为 0 时对所有会员）的最低价，promType 为 3；没有时返回 0
+        /// </summary>
         public decimal GetVipPrice(int vipId, int itemId, decimal listPrice, ref int promType)
         {
-            throw new NotImplementedException("issue 11");
+            DataTable dt = DataHelperLocal.GetDataTable(@"select min(a.FPrice) from t_VipPrice a inner join VIP_UserInfo b on a.FVGID=b.VIP_VGID or a.FVGID=0
+                where b.VIP_InterID=@vip and a.FItemID=@item and a.FPrice>0", new SqlParameter("@vip", vipId), new SqlParameter("@item", itemId));
+            decimal price = CommFunc.ConvertDBNullToDecimal(dt.Rows[0][0]);
+            if (price > 0) promType = 3;
+            return price;
         }
 
         /// <summary>
@@ -168,9 +176,28 @@ namespace POS
             return price;
         }
 
+        /// <summary>
+        /// 加价购：单据中有赠品依据为 FPrzdm 的商品时，门店当前有效的 t_GoodsAddPrice 活动可按 FPrice 加购商品 FItemID；
+        /// 单据中已有的商品不再列出
+        /// </summary>
         public List<ConditonParam> GetPromotionPriceByConditon_addPrice(List<int> przdmList, List<int> itemIds)
         {
-            throw new NotImplementedException("issue 11");
+            List<ConditonParam> result = new List<ConditonParam>();
+            if (przdmList.Count == 0) return result;
+            List<SqlParameter> ps = new List<SqlParameter> { new SqlParameter("@stock", SysVar.iStockID) };
+            Func<string, List<int>, string> inList = (name, values) =>
+            {
+                for (int i = 0; i < values.Count; i++) ps.Add(new SqlParameter(name + i, values[i]));
+                return string.Join(",", values.Select((v, i) => name + i));
+            };
+            DataTable dt = DataHelperLocal.GetDataTable(@"select distinct a.FItemID, a.FPrice, b.prmc from t_GoodsAddPrice a inner join ProductK b on b.FItemID=a.FItemID
+                where a.FStockID=@stock and a.FBeginDate<=getdate() and a.FEndDate>=getdate() and b.isuse>0
+                and a.FPrzdm in (" + inList("@p", przdmList) + ") and a.FItemID not in (" + inList("@i", itemIds) + ") order by a.FItemID", ps.ToArray());
+            foreach (DataRow dr in dt.Rows)
+            {
+                result.Add(new ConditonParam { FItemID = CommFunc.ConvertDBNullToInt32(dr["FItemID"]), Price = CommFunc.ConvertDBNullToDecimal(dr["FPrice"]), FName = CommFunc.ConvertDBNullToString(dr["prmc"]) });
+            }
+            return result;
         }
 
         /// <summary>
@@ -229,5 +256,6 @@ namespace POS
     {
         public int FItemID { get; set; }
         public decimal Price { get; set; }
+        public string FName { get; set; }
     }
 }

@@ -487,19 +487,84 @@ namespace POS
         #endregion
 
         #region 会员、营业员、赠品
+        /// <summary>
+        /// 会员（F7）：输入会员卡号或手机号，单据按会员价重算；已选会员时询问后取消会员。
+        /// 平台会员（mFMemberRmoFlag 为 3、4）从总部的 VIP_UserInfo 取，记在 SysVar.member
+        /// </summary>
         private void btnVIP_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 11");
+            bool bPlatform = SysVar.mVIP_LinkType == 3 || SysVar.mVIP_LinkType == 4;
+            if (txtCardNo.Text != "")
+            {
+                if (MessageBox.Show("要取消会员选择吗?", "请问：", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK) return;
+                if (bPlatform)
+                {
+                    SysVar.member = null;
+                    A_CancelMemberData(null);
+                }
+                else A_GetVipDataUn();
+                A_SetMemberCustDisp(false, 3);
+                return;
+            }
+            string sCode = A_InputText("请输入会员卡号或手机号：");
+            if (sCode == "") return;
+            string sSql = "select VIP_InterID, Telephone, UserName, mSpareFs, VIP_VGID from VIP_UserInfo where CardState=0 and (CardNo=@code or Telephone=@code)";
+            DataTable dt = bPlatform ? RmoWebService.GetPosDataTableBySql(sSql.Replace("@code", "'" + sCode.Replace("'", "''") + "'"))
+                : DataHelperLocal.GetDataTable(sSql, new SqlParameter("@code", sCode));
+            if (dt.Rows.Count == 0)
+            {
+                MessageBox.Show(this, "没此会员卡号,请检查!", "提示");
+                return;
+            }
+            DataRow dr = dt.Rows[0];
+            if (bPlatform)
+            {
+                SysVar.member = new Model.CoreCmsUser
+                {
+                    id = CommFunc.ConvertDBNullToInt32(dr["VIP_InterID"]),
+                    mobile = CommFunc.ConvertDBNullToString(dr["Telephone"]),
+                    nickName = CommFunc.ConvertDBNullToString(dr["UserName"]),
+                    point = CommFunc.ConvertDBNullToDecimal(dr["mSpareFs"]),
+                    grade = CommFunc.ConvertDBNullToInt32(dr["VIP_VGID"])
+                };
+                A_GetMemberData(SysVar.member);
+            }
+            else A_GetVipData(CommFunc.ConvertDBNullToInt32(dr["VIP_InterID"]));
+            A_SetMemberCustDisp(true, 3);
         }
 
+        /// <summary>
+        /// 营业员（PgDn，结帐时 FSelEmpType 为 1）：输入营业员编码，A_GetEmployee 设到单据上
+        /// </summary>
         private void lblSeller_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 11");
+            frmInputTxt frm = new frmInputTxt();
+            frm.lbFlag.Text = "请输入营业员编码：";
+            if (frm.ShowDialog() == DialogResult.OK) A_GetEmployee(frm.txtSendKey.Text.Trim(), 0);
+            frm.Dispose();
         }
 
+        /// <summary>
+        /// 赠送（F4）：当前商品行改为赠品（成交价、金额为 0，类型 88），需要改价权限 mChangeDjBz
+        /// </summary>
         private void btnAmount_Gift_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException("issue 11");
+            if (!CaneEditRowData()) return;
+            DataRow drCur = ((DataRowView)binDetail.Current).Row;
+            if (CommFunc.ConvertDBNullToInt32(drCur["mFDataType"]) != 1)
+            {
+                MessageBox.Show("打包促销，不能直接修改");
+                return;
+            }
+            if (!A_GetRsPos("mChangeDjBz", true, 0, true, true)) return;
+            SysFunction.A_SetUserLog("mChangeDjBz", (DataTable)binMaster.DataSource, null, drCur, "赠送=>金额" + CommFunc.ConvertDBNullToString(drCur["mFActualAmount"]));
+            drCur["mFActualPrice"] = 0;
+            drCur["mFDiscount"] = 0;
+            drCur["mFActualAmount"] = 0;
+            drCur["mFDisAmount"] = drCur["mFAmount"];
+            drCur["mFReduceAmount"] = 0;
+            drCur["mFDataType"] = 88;
+            binDetail.EndEdit();
         }
 
         /// <summary>
@@ -529,9 +594,22 @@ namespace POS
             currentRowId = lRowId;
         }
 
+        /// <summary>
+        /// 会员与客显：show 时客显按指示灯 kind 显示会员价下的应收金额；否则清除界面上的会员（取消会员、结帐后）
+        /// </summary>
         private void A_SetMemberCustDisp(bool show, int kind)
         {
-            throw new NotImplementedException("issue 11");
+            if (show)
+            {
+                new SysClass().SetLedShow(CommFunc.ConvertDBNullToDecimal(lbMoney.Text).ToString("#0.00"), kind);
+                return;
+            }
+            lblVIP.Text = "会  员:";
+            txtCardNo.Text = "";
+            txtCardNo.Tag = 0;
+            txtVipName.Text = "";
+            txtSpareFs.Text = "";
+            lbpoint.Text = "积分余额(门店):";
         }
         #endregion
     }
