@@ -2690,6 +2690,7 @@ namespace POS
             this.Name = "frmParaSetup";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "参数设置";
+            this.Load += new System.EventHandler(this.frmParaSetup_Load);
             this.tabControl1.ResumeLayout(false);
             this.pnlBottom.ResumeLayout(false);
             this.tabBasic.ResumeLayout(false);

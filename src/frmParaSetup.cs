@@ -8,6 +8,34 @@ namespace POS
 {
     public partial class frmParaSetup : Form
     {
+        public frmParaSetup()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// 读入打印机、财务接口表格、前台参数和系统参数；getPrinter 先于 A_getParaPos，已保存的打印机才不被默认打印机覆盖
+        /// </summary>
+        private void frmParaSetup_Load(object sender, EventArgs e)
+        {
+            setDataGrid();
+            getPrinter();
+            foreach (object name in cboPrinter.Items) cbPrintDevice.Items.Add(name);
+            cbPrintDevice.SelectedItem = API.IniReadValue("Printer", "default", API.sIniFile);
+            txt_CorpName.Text = API.IniReadValue("Local", "UserCorp", API.sIniFile);
+            A_getParaPos();
+            A_getParaMain();
+            gridList.DataSource = DataHelperLocal.GetDataTable("select 1 as FDataType, mFVipPrice_Base as FOrderBy from Parameter_Pos"
+                + " union all select 2, mFVipPrice_Prom from Parameter_Pos union all select 3, mFVipPrice_TDis from Parameter_Pos");
+            DataGridViewComboBoxColumn payType = (DataGridViewComboBoxColumn)DGV2.Columns["d2PayTypeInfo"];
+            payType.DataSource = DataHelperLocal.GetDataTable("select mpayid, mpayname from PayTypeInfo");
+            payType.ValueMember = "mpayid";
+            payType.DisplayMember = "mpayname";
+            DGV1.AutoGenerateColumns = DGV2.AutoGenerateColumns = false;
+            DGV1.DataSource = DataHelperLocal.GetDataTable("select * from t_FC_Interface where FDataType = 1");
+            DGV2.DataSource = DataHelperLocal.GetDataTable("select *, FPayID as PayTypeInfo from t_FC_Interface where FDataType = 2");
+        }
+
         private void A_getParaPos()
         {
             try
@@ -454,19 +482,81 @@ namespace POS
             }
         }
 
+        /// <summary>
+        /// 保存前台参数：A_getParaPos 读入的每一列从同一控件写回 Parameter_Pos
+        /// </summary>
         private void A_SaveParaPos()
         {
-            throw new NotImplementedException("issue 13");
+            A_SaveTable("Parameter_Pos",
+                "LED_ComNeber", cboLedPort.SelectedIndex, "PrinterSpec", cboPrinterSpec.SelectedIndex, "LED_Type", cboLedType.SelectedIndex,
+                "MoneyBoxOut", cboOpenCashbox.SelectedIndex, "LED_ComMode", cboBaudRate.SelectedIndex, "FPrinterPortID", cboPrinterPort.SelectedIndex,
+                "PrinCodeMode", cboPrinCodeMode.SelectedIndex, "PrinVIPInfo", cboPrinVIPInfo.SelectedIndex, "PrinPaperSpec", cboPaperSpec.SelectedIndex,
+                "PrinYwyInfo", cboYwyInfo.SelectedIndex, "PrinMode", cboPrinMode.SelectedIndex, "PrinUserInfo", cboUserInfo.SelectedIndex,
+                "PayType", cboPayType.SelectedIndex, "PrinterMode", cboPrinterMode.SelectedIndex, "mFSysStyle", cboSysStyle.SelectedIndex,
+                "CustShowSpec", cboCustShowSpec.SelectedIndex, "mFScaleSpPrice", cbomFScaleSpPrice.SelectedIndex, "mFiled_05", cboGetCoupon.SelectedIndex,
+                "mFGetRightType", cboGetRightType.SelectedIndex, "mFCodeBarVerify", cboCodeBarVerify.SelectedIndex, "mFTradeType", cbomFTradeType.SelectedIndex,
+                "mFMemberRmoFlag", cbomFMemberRmoFlag.SelectedIndex, "mFScaleVipPrice", cbomFScaleVipPrice.SelectedIndex, "mFCardReaderID", cbomFCardReaderID.SelectedIndex,
+                "mFGetLargessKey", chb_mFGetLargessKey.Checked, "mFUpdataType", cbm_mFUpdataType.SelectedIndex, "mVIP_minJe", nud_mVIP_minJe.Value,
+                "PrinNullRows", (int)nudNullRows.Value, "PrinNullRowsH", (int)nudNullRowsH.Value, "mFPosNumber", CommFunc.ConvertDBNullToInt32(txtPosNumber.Text),
+                "FfinanceID", cboFfinanceID.SelectedIndex, "mFMergedRowFlag", chkMergedRowFlag.Checked, "mFchkFinanceAccount", chkFchkFinanceAccount.Checked,
+                "mFScaleType", cmbmFScaleType.SelectedIndex, "mFUPOS_Type", cmbmFUPOS_Type.SelectedIndex, "mFUPOSNumber", txtUPOSNumber.Text,
+                "mFUPOSComPort", cboUPOSComPort.SelectedIndex, "mFUPOSComBaudRate", (int)nudComBaudRate.Value, "mFUPOSComTimeOut", (int)nudComTimeOut.Value,
+                "mFUpdataQty", (int)nud_mFUpdataQty.Value, "mFCstShow_Left", (int)nudFCustdispLeft.Value, "mFCstShow_Top", (int)nudFCustdispTop.Value,
+                "mFCstShow_Height", (int)nudFCustdispHeight.Value, "mFCstShow_Width", (int)nudFCustdispWidth.Value, "mFCstShow_Show", txtmFCstShow_Show.Text,
+                "mFCstShow_Flag", chbmFCstShow_Flag.Checked, "mFRebateCvtFlag", chbRebateCvtFlag.Checked, "mFLgDisFlag", cbo_mFLgDisFlag.SelectedIndex,
+                "mFiled_03", chb_mFiled_03.Checked, "mFiled_04", chb_mFiled_04.Checked, "mFLookName", chb_mFLookName.Checked,
+                "mFGetVipPhone", chb_mFGetVipPhone.Checked, "mFBrokenNetCls", chb_mFBrokenNetCls.Checked, "mFReduceType", chb_mFReduceType.Checked,
+                "mFMallBillFlag", chb_mFMallBillFlag.Checked, "Promo_AgioBZ", chb_Promo_AgioBZ.Checked, "PAgio_AgioBZ", chb_PAgio_AgioBZ.Checked,
+                "mFSelLgType", cmb_mFSelLgType.SelectedIndex, "mFSelPayType", cmb_mFSelPayType.SelectedIndex, "mFSendPayAmt", cmb_mFSendPayAmt.SelectedIndex,
+                "mFMallPrinFlag", chb_mFMallPrinFlag.Checked, "mFRefundPosFlag", chb_mFRefundPosFlag.Checked, "mFBillPrintPcs", (int)nud_mFBillPrintPcs.Value,
+                "mFAutoDeletePosDays", (int)nud_mFAutoDeletePosDays.Value, "mFPay_type", cmomFPay_type.SelectedIndex, "mFPay_storeid", txtMCHID.Text,
+                "mFPay_appid", txtAPPID.Text, "mFPay_appkey", txtKEY.Text, "mFPay_shopid", txtShopID.Text,
+                "mFPay_endor_sn", txtFPay_endor_sn.Text, "mFPay_vendor_key", txtFPay_vendor_key.Text, "mFPay_activate_code", txtFPay_activate_code.Text,
+                "mFPay_XJL_Code", txtmFPay_XJL_Code.Text, "mFPay_XJL_Key", txtmFPay_XJL_Key.Text, "mFDcPointQty", (int)nu_mFDcPointQty.Value,
+                "mFMPayRtTime", (int)nud_mFMPayRtTime.Value, "mFShowGoodsList", cbomFShowGoodsList.SelectedIndex, "mFClassBillType", cmb_mFClassBillType.SelectedIndex,
+                "PosTemp_Max", (int)nud_PosTemp_Max.Value, "FWebServiceUrl", txtWebServiceUrl.Text, "mVIP_LocaType", cmb_mVIP_LocaType.SelectedIndex,
+                "FSetClassType", cmb_FSetClassType.SelectedIndex, "FSelEmpType", cbo_FSelEmpType.SelectedIndex, "mFIntegralFlag", cmb_mFIntegralFlag.SelectedIndex,
+                "mFDcPointQtyUn", (int)nu_mFDcPointQtyUn.Value, "mFGetherType", cbo_mFGetherType.SelectedIndex, "mDefaultPaymentType", cbx_dfPayment.SelectedIndex,
+                "mMerchantCode", txt_MerchantCode.Text, "mTerminalId", txt_terminalId.Text, "mPAStoreId", txt_storeId.Text,
+                "mFBaudRate", CommFunc.ConvertDBNullToInt32(cmbmFBaudRate.Text), "mFScalePort", txtmFScalePort.Text, "PrinTitle1", txtPrinTitle1.Text,
+                "PrinTitle2", txtPrinTitle2.Text, "PrinFooter1", txtFooter1.Text, "PrinFooter2", txtFooter2.Text,
+                "Printer_COM", cboPrinter.Text, "mFullScreeFlag", chkmFullScreeFlag.Checked, "mFPrDecimal", cbomFPrDecimal.SelectedIndex,
+                "DefaultStBm", CommFunc.ConvertDBNullToInt32(txtStock.Tag));
         }
 
+        /// <summary>
+        /// 保存系统参数：A_getParaMain 读入的列写回 Parameter
+        /// </summary>
         private void A_SaveParaMain()
         {
-            throw new NotImplementedException("issue 13");
+            A_SaveTable("Parameter", "BalanceMode", cboBalanceMode.SelectedIndex, "FScaleConvert", cboScaleConvert.SelectedIndex,
+                "BalanceInfo", txtBalanceInfo.Text, "mVIP_Link", chb_mVIP_Link.Checked);
         }
 
+        /// <summary>
+        /// 按“列名, 值, 列名, 值…”更新参数表（只有一行）
+        /// </summary>
+        private static void A_SaveTable(string table, params object[] values)
+        {
+            string sets = "";
+            SqlParameter[] pars = new SqlParameter[values.Length / 2];
+            for (int i = 0; i < pars.Length; i++)
+            {
+                sets += (i == 0 ? "" : ", ") + values[2 * i] + " = @" + values[2 * i];
+                pars[i] = new SqlParameter("@" + values[2 * i], values[2 * i + 1]);
+            }
+            DataHelperLocal.ExecuteSQL("update " + table + " set " + sets, pars);
+        }
+
+        /// <summary>
+        /// 把微信支付的公众账号ID、商户号、密钥和门店号交给微信支付的配置 WxPay.WxPayConfig
+        /// </summary>
         private void A_setWeiXinPara()
         {
-            throw new NotImplementedException("issue 13");
+            WxPay.WxPayConfig.APPID = txtAPPID.Text;
+            WxPay.WxPayConfig.MCHID = txtMCHID.Text;
+            WxPay.WxPayConfig.KEY = txtKEY.Text;
+            WxPay.WxPayConfig.SHOPID = txtShopID.Text;
         }
     }
 }
