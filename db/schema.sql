@@ -624,3 +624,35 @@ BEGIN
     ORDER BY p.POS_PayID
 END
 GO
+
+-- pr_GetPOSPrinData: a saved bill for its receipt, one row per line with the bill's header on each row;
+-- mPayList lists the payments as "名称:金额 " (SysPrint setPrinPort58/80, GetPrintDocument58/80, Report\PrinData_58/80.grf)
+CREATE PROCEDURE pr_GetPOSPrinData @PBillNo nvarchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @KInterID int, @MEntryID int, @mPayList nvarchar(500)
+    SELECT @KInterID = KInterID FROM Pr_PosK WHERE PBillNo = @PBillNo
+    SET @mPayList = N''
+    SELECT @MEntryID = MIN(MEntryID) FROM Pr_PosPay WHERE MInterID = @KInterID
+    WHILE @MEntryID IS NOT NULL
+    BEGIN
+        SELECT @mPayList = @mPayList + ISNULL(t.mpayname, N'') + N':' + CONVERT(nvarchar(20), y.POS_PayJe) + N' '
+        FROM Pr_PosPay y LEFT JOIN PayTypeInfo t ON t.mpayid = y.POS_PayID WHERE y.MEntryID = @MEntryID
+        SELECT @MEntryID = MIN(MEntryID) FROM Pr_PosPay WHERE MInterID = @KInterID AND MEntryID > @MEntryID
+    END
+    SELECT k.PBillNo, h.hazdm, h.hamc, e.emzdm, e.emmc, k.PPosTime AS PPOSTime,
+        (SELECT CAST(SUM(x.mFQty) AS float) FROM Pr_PosMx x WHERE x.MInterID = k.KInterID) AS mFPacks,
+        k.PRealAmount, k.PDisAmount, k.PPayAmount, k.PChangeAmount, @mPayList AS mPayList,
+        v.CardNo, k.VIP_Integral, v.mSpareFs, v.mSpareJe,
+        m.mEntryNO, m.mFName, m.mUnitName AS UnitName, m.ggxh AS mggxh, m.mFCode, m.mFNumber, m.mFQty, m.mFPrice,
+        m.mFActualPrice, m.mFActualAmount, m.mFAmount - m.mFActualAmount AS mFAllDisAmt
+    FROM Pr_PosK k
+    INNER JOIN Pr_PosMx m ON m.MInterID = k.KInterID
+    LEFT JOIN handlers h ON h.haID = k.mczyID
+    LEFT JOIN Employee e ON e.EmID = k.mywyID
+    LEFT JOIN VIP_UserInfo v ON v.VIP_InterID = k.mVIP_ID
+    WHERE k.PBillNo = @PBillNo
+    ORDER BY m.mEntryNO
+END
+GO
