@@ -454,6 +454,12 @@ CREATE TABLE t_PosDepositMaster (
 GO
 
 -- Pr_LargessK / Pr_LargessMx: promotions and their goods; mFTmp_* / FTmp_* / EndJe are per-sale scratch (SysLargessMade)
+-- A promotion counts while PLstate = 1, PLKshbz = 1, PLstID is the store and today is within BeginDate..EndDate. By PLtype:
+--   0/1/2 gift: the goods with mFGiftFlag = 0 are bought, mFQty of each for one set; each set gives mFQty of every
+--         mFGiftFlag = 1 item at its mFPrice (frmMainWin.A_SetLargess adds them; type 1 reprices scanned gifts, pr_GetLargessSome1);
+--         PLDiscount is the rate of the bought goods' price (SysFunction.GetLgMainGoodsPrice)
+--   4  buy mFQty, one more free;  90 member price mFPrice;  91 member discount PLDiscount of the listed goods
+--   93 bundle PLzdm: mFQty of each item for one bundle, at mFPrice per unit
 CREATE TABLE Pr_LargessK (
     KInterID int NOT NULL PRIMARY KEY,
     PLtype int NOT NULL DEFAULT (0),
@@ -464,7 +470,8 @@ CREATE TABLE Pr_LargessK (
     EndDate datetime NULL,
     EndJe decimal(18,2) NOT NULL DEFAULT (0),
     FTmp_FInterID int NOT NULL DEFAULT (0),
-    PLzdm nvarchar(50) NULL
+    PLzdm nvarchar(50) NULL,
+    PLDiscount decimal(18,4) NOT NULL DEFAULT (1)
 )
 CREATE TABLE Pr_LargessMx (
     MEntryID int NOT NULL PRIMARY KEY,
@@ -472,6 +479,7 @@ CREATE TABLE Pr_LargessMx (
     MFitemID int NOT NULL DEFAULT (0),
     mFQty decimal(18,4) NOT NULL DEFAULT (0),
     mFPrice decimal(18,4) NOT NULL DEFAULT (0),
+    mFGiftFlag int NOT NULL DEFAULT (0),
     mFTmp_mFQty decimal(18,4) NOT NULL DEFAULT (0),
     mFTmp_mFEntryNo int NOT NULL DEFAULT (0),
     mFTmp_mFAmount decimal(18,4) NOT NULL DEFAULT (0),
@@ -480,12 +488,12 @@ CREATE TABLE Pr_LargessMx (
 )
 GO
 
--- t_FL_LargessSome / t_FL_LargessMade / t_FL_LargessSets: promotion work tables, filled per sale (SysLargessMade; SqlCommandBuilder inserts, mFInterID = GetMaxID batch number shared by all rows of a batch)
+-- t_FL_LargessSome / t_FL_LargessMade / t_FL_LargessSets: promotion work tables, filled per sale (SysLargessMade; SqlCommandBuilder inserts, mFInterID = GetMaxID batch number shared by all rows of a batch; columns the inserts leave unset take NULL)
 CREATE TABLE t_FL_LargessSome (
     FID int IDENTITY(1,1) PRIMARY KEY,
     mFInterID int NOT NULL DEFAULT (0),
     mEntryNO int NOT NULL DEFAULT (0),
-    bSourceEntryID int NOT NULL DEFAULT (0),
+    bSourceEntryID int NULL,
     mFItemID int NOT NULL DEFAULT (0),
     mFClassID int NOT NULL DEFAULT (0),
     mFGroupID int NOT NULL DEFAULT (0),
@@ -498,9 +506,9 @@ CREATE TABLE t_FL_LargessSome (
     mFRealAmt decimal(18,4) NOT NULL DEFAULT (0),
     mFConvert decimal(18,4) NOT NULL DEFAULT (1),
     mFLgFlag int NOT NULL DEFAULT (0),
-    mFLgQty decimal(18,4) NOT NULL DEFAULT (0),
-    mFLgPrice decimal(18,4) NOT NULL DEFAULT (0),
-    FLgBillID int NOT NULL DEFAULT (0)
+    mFLgQty decimal(18,4) NULL,
+    mFLgPrice decimal(18,4) NULL,
+    FLgBillID int NULL
 )
 CREATE TABLE t_FL_LargessMade (
     FID int IDENTITY(1,1) PRIMARY KEY,
@@ -622,5 +630,101 @@ BEGIN
     LEFT JOIN handlers h ON h.haID = c.FUserID
     WHERE c.FClassBillNo = @ClassBillNo
     ORDER BY p.POS_PayID
+END
+GO
+
+-- pr_GetLargessSome: member promotions (types 90/91) over the bill's lines in t_FL_LargessSome (SysLargessMade.SetLargessSome):
+-- for a member, mFLgFlag = 1 and mFRealAmt = the lowest amount of the line under those promotions; nothing for a non-member
+CREATE PROCEDURE pr_GetLargessSome @StockID int, @VipID int
+AS
+BEGIN
+    SET NOCOUNT ON
+    IF @VipID <= 0 RETURN
+    SELECT s.mEntryNO, MIN(CASE WHEN a.PLtype = 90 THEN s.mFQty * b.mFPrice ELSE s.mFAmount * a.PLDiscount END) AS mFRealAmt INTO #m
+    FROM t_FL_LargessSome s INNER JOIN Pr_LargessMx b ON b.MFitemID = s.mFItemID INNER JOIN Pr_LargessK a ON a.KInterID = b.MInterID
+    WHERE s.mFDataType = 1 AND a.PLtype IN (90, 91) AND a.PLstate = 1 AND a.PLKshbz = 1 AND a.PLstID = @StockID
+        AND a.BeginDate <= GETDATE() AND GETDATE() <= a.EndDate
+    GROUP BY s.mEntryNO
+    UPDATE t_FL_LargessSome SET mFLgFlag = 1, mFRealAmt = m.mFRealAmt FROM t_FL_LargessSome s INNER JOIN #m m ON m.mEntryNO = s.mEntryNO
+END
+GO
+
+-- pr_GetLargessSome1: types 90 (a member's whole line at the member price) and 1 (scanned gift goods at the gift price, as many
+-- as the bought goods give, first lines first) over t_FL_LargessSome: mFLgFlag = 1, mFLgQty, mFLgPrice (SysLargessMade.SetLargessSome1)
+CREATE PROCEDURE pr_GetLargessSome1 @StockID int, @VipID int
+AS
+BEGIN
+    SET NOCOUNT ON
+    SELECT a.KInterID, a.PLtype, b.MFitemID, b.mFQty, b.mFPrice, b.mFGiftFlag INTO #p
+    FROM Pr_LargessK a INNER JOIN Pr_LargessMx b ON b.MInterID = a.KInterID
+    WHERE (a.PLtype = 1 OR a.PLtype = 90 AND @VipID > 0) AND a.PLstate = 1 AND a.PLKshbz = 1 AND a.PLstID = @StockID
+        AND a.BeginDate <= GETDATE() AND GETDATE() <= a.EndDate
+    UPDATE t_FL_LargessSome SET mFLgFlag = 1, mFLgQty = s.mFQty, mFLgPrice = p.mFPrice
+    FROM t_FL_LargessSome s INNER JOIN #p p ON p.MFitemID = s.mFItemID
+    WHERE s.mFDataType = 1 AND p.PLtype = 90
+    SELECT p.KInterID, MIN(FLOOR(ISNULL((SELECT SUM(s.mFQty) FROM t_FL_LargessSome s WHERE s.mFItemID = p.MFitemID AND s.mFDataType = 1), 0) / p.mFQty)) AS FSets
+    INTO #k FROM #p p WHERE p.PLtype = 1 AND p.mFGiftFlag = 0 AND p.mFQty > 0 GROUP BY p.KInterID
+    SELECT s.mEntryNO, k.FSets * p.mFQty - ISNULL((SELECT SUM(e.mFQty) FROM t_FL_LargessSome e
+            WHERE e.mFItemID = s.mFItemID AND e.mFDataType = 1 AND e.mEntryNO < s.mEntryNO), 0) AS FLeft, s.mFQty, p.mFPrice INTO #g
+    FROM t_FL_LargessSome s INNER JOIN #p p ON p.MFitemID = s.mFItemID AND p.PLtype = 1 AND p.mFGiftFlag = 1 INNER JOIN #k k ON k.KInterID = p.KInterID
+    WHERE s.mFDataType = 1
+    UPDATE t_FL_LargessSome SET mFLgFlag = 1, mFLgQty = CASE WHEN g.FLeft < g.mFQty THEN g.FLeft ELSE g.mFQty END, mFLgPrice = g.mFPrice
+    FROM t_FL_LargessSome s INNER JOIN #g g ON g.mEntryNO = s.mEntryNO WHERE g.FLeft > 0
+END
+GO
+
+-- pr_GetLargessSome2: gift promotions (types 0/1/2) over the bill's goods in t_FL_LargessMade: t_FL_LargessSets gets one row per
+-- gift item earned, FLgBillID = the promotion, mFQty = sets × the item's mFQty (SysLargessMade.SetLargessMade, frmMainWin.A_SetLargess)
+CREATE PROCEDURE pr_GetLargessSome2 @VipID int, @StockID int
+AS
+BEGIN
+    SET NOCOUNT ON
+    DELETE FROM t_FL_LargessSets
+    SELECT a.KInterID, MIN(FLOOR(ISNULL((SELECT SUM(m.mFQty) FROM t_FL_LargessMade m WHERE m.mFItemID = b.MFitemID AND m.mFDataType = 1), 0) / b.mFQty)) AS FSets
+    INTO #k FROM Pr_LargessK a INNER JOIN Pr_LargessMx b ON b.MInterID = a.KInterID
+    WHERE a.PLtype IN (0, 1, 2) AND b.mFGiftFlag = 0 AND b.mFQty > 0 AND a.PLstate = 1 AND a.PLKshbz = 1 AND a.PLstID = @StockID
+        AND a.BeginDate <= GETDATE() AND GETDATE() <= a.EndDate
+    GROUP BY a.KInterID
+    INSERT INTO t_FL_LargessSets (FLgBillID, mFItemID, mFQty)
+    SELECT k.KInterID, b.MFitemID, k.FSets * b.mFQty FROM #k k INNER JOIN Pr_LargessMx b ON b.MInterID = k.KInterID
+    WHERE b.mFGiftFlag = 1 AND k.FSets > 0
+END
+GO
+
+-- pr_GetLargessSome4: type 4 "buy mFQty, one more free" over t_FL_LargessSome: the free quantity mFQty of each line (last lines first)
+-- (SysLargessMade.GetLargessSome4)
+CREATE PROCEDURE pr_GetLargessSome4 @StockID int, @VipID int
+AS
+BEGIN
+    SET NOCOUNT ON
+    SELECT s.mEntryNO, s.mFQty, FLOOR((SELECT SUM(e.mFQty) FROM t_FL_LargessSome e WHERE e.mFItemID = s.mFItemID AND e.mFDataType = 1) / (b.mFQty + 1))
+        - ISNULL((SELECT SUM(e.mFQty) FROM t_FL_LargessSome e WHERE e.mFItemID = s.mFItemID AND e.mFDataType = 1 AND e.mEntryNO > s.mEntryNO), 0) AS FFree INTO #f
+    FROM t_FL_LargessSome s INNER JOIN Pr_LargessMx b ON b.MFitemID = s.mFItemID INNER JOIN Pr_LargessK a ON a.KInterID = b.MInterID
+    WHERE s.mFDataType = 1 AND a.PLtype = 4 AND b.mFQty > 0 AND a.PLstate = 1 AND a.PLKshbz = 1 AND a.PLstID = @StockID
+        AND a.BeginDate <= GETDATE() AND GETDATE() <= a.EndDate
+    SELECT mEntryNO, CASE WHEN FFree < mFQty THEN FFree ELSE mFQty END AS mFQty FROM #f WHERE FFree > 0 ORDER BY mEntryNO
+END
+GO
+
+-- pr_GetLargessPack: type 93 bundles of the sale @BatchID (Pr_LargessMx.mFTmp_*, t_FL_LargessSome written by SysLargessMade.SetLargessPack).
+-- Per bundled line: its bundled quantity at the bundle price (mFLgFlag = 1); per line bundled only in part, first a row
+-- mEntryNO = 0, bSourceEntryID = the line with the rest at the line's own price (mFLgFlag = 0), which the caller splits off
+CREATE PROCEDURE pr_GetLargessPack @BatchID int
+AS
+BEGIN
+    SET NOCOUNT ON
+    SELECT a.KInterID, MIN(FLOOR(CASE WHEN b.mFTmp_mFInterID = @BatchID THEN b.mFTmp_mFQty ELSE 0 END / b.mFQty)) AS FSets INTO #k
+    FROM Pr_LargessK a INNER JOIN Pr_LargessMx b ON b.MInterID = a.KInterID
+    WHERE a.PLtype = 93 AND b.mFQty > 0 AND a.PLstate = 1 AND a.PLKshbz = 1 AND a.BeginDate <= GETDATE() AND GETDATE() <= a.EndDate
+    GROUP BY a.KInterID
+    SELECT s.mEntryNO, s.mFQty, k.KInterID, b.mFPrice, k.FSets * b.mFQty - ISNULL((SELECT SUM(e.mFQty) FROM t_FL_LargessSome e
+            WHERE e.mFInterID = @BatchID AND e.mFItemID = s.mFItemID AND e.mEntryNO < s.mEntryNO), 0) AS FLeft INTO #g
+    FROM t_FL_LargessSome s INNER JOIN Pr_LargessMx b ON b.MFitemID = s.mFItemID INNER JOIN #k k ON k.KInterID = b.MInterID
+    WHERE s.mFInterID = @BatchID AND k.FSets > 0
+    SELECT 0 AS mEntryNO, mEntryNO AS bSourceEntryID, mFQty - FLeft AS mFQty, 0 AS mFLgFlag, 0 AS mFLgPrice, 0 AS FLgBillID
+    FROM #g WHERE FLeft > 0 AND FLeft < mFQty
+    UNION ALL
+    SELECT mEntryNO, mEntryNO, CASE WHEN FLeft < mFQty THEN FLeft ELSE mFQty END, 1, mFPrice, KInterID FROM #g WHERE FLeft > 0
+    ORDER BY mFLgFlag, bSourceEntryID
 END
 GO

@@ -183,9 +183,14 @@ namespace POS
             row["mFPromType"] = 0;
         }
 
+        /// <summary>
+        /// 赠品促销中主商品的价格：零售价乘促销单的折扣 Pr_LargessK.PLDiscount，保留两位；没有此促销单时为零售价
+        /// </summary>
         public static decimal GetLgMainGoodsPrice(int lgKInterID, decimal listPrice)
         {
-            throw new NotImplementedException("issue 10");
+            DataTable dt = DataHelperLocal.GetDataTable("select PLDiscount from Pr_LargessK where KInterID=@id", new SqlParameter("@id", lgKInterID));
+            if (dt.Rows.Count == 0) return listPrice;
+            return Math.Round(listPrice * CommFunc.ConvertDBNullToDecimal(dt.Rows[0]["PLDiscount"]), 2, MidpointRounding.AwayFromZero);
         }
         #endregion
 

@@ -139,9 +139,8 @@ namespace POS
                         {
                             drow[dc.ColumnName] = drSell[dc.ColumnName];
                         }
-                        // The new entry number is the row count before Add. It is unique only
-                        // while the existing numbers run 1..Count with no gaps.
-                        drow["mEntryNO"] = dtSlaver.Rows.Count;
+                        // The new entry number follows the last one (the lines run 1..Count).
+                        drow["mEntryNO"] = dtSlaver.Rows.Count + 1;
                         drow["mFQty"] = CommFunc.ConvertDBNullToDecimal(dr["mFQty"]);
                         dtSlaver.Rows.Add(drow);
                     }
@@ -387,9 +386,9 @@ namespace POS
                             {
                                 dr[dc.ColumnName] = drow2[dc.ColumnName];
                             }
-                            // The new line's number is the row count before Add, the same rule as
-                            // in SetLargessPack.
-                            dr["mEntryNO"] = dtSlaver.Rows.Count;
+                            // The new line's number follows the last one, the same rule as in
+                            // SetLargessPack.
+                            dr["mEntryNO"] = dtSlaver.Rows.Count + 1;
                             dr["mFSendForFlag"] = 1;
                             dr["mFPriceFor"] = CommFunc.ConvertDBNullToDecimal(drow2["mFPrice"]);
                             // This keeps what the split quantity would have cost, so
@@ -678,9 +677,8 @@ namespace POS
                             drow["mFDiscountFor"] = CommFunc.ConvertDBNullToDecimal(drow["mFDiscount"]);
                             drow["mFPromType"] = 121; // 3会员价
                             
-                            // The new line number is the row count before Add, the same rule as
-                            // above.
-                            drow["mEntryNO"] = dtSlaver.Rows.Count;
+                            // The new line number follows the last one, the same rule as above.
+                            drow["mEntryNO"] = dtSlaver.Rows.Count + 1;
                             drow["mFQty"] = dAQty.ToString("0.##");
                             drow["mFAmount"] = dAQty * CommFunc.ConvertDBNullToDecimal(drow["mFPrice"]);
                             drow["mFActualPrice"] = dPrice;

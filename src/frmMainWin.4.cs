@@ -480,9 +480,27 @@ namespace POS
         #endregion
 
         #region 促销
+        /// <summary>
+        /// 搭赠：按单上买够的主商品，把赠品促销（类型 0/1/2）的赠品以促销明细的价格加入单据（mFDataType 88），
+        /// 先去掉上次加入的赠品行，取消付款后再结算时不重复。结算时调用为 (false, false)，两个参数不用
+        /// </summary>
         private void A_SetLargess(bool manual, bool rebuild)
         {
-            throw new NotImplementedException("issue 10");
+            DataTable dt = (DataTable)binDetail.DataSource;
+            foreach (DataRow dr in dt.Select("mFDataType = 88 and mFPromType = -1")) dt.Rows.Remove(dr);
+            if (SysVar.aLargess_Type[0] == 0 && SysVar.aLargess_Type[1] == 0 && SysVar.aLargess_Type[2] == 0) return;
+            SysLargessMade slm = new SysLargessMade();
+            slm.SetLargessData(dt);
+            slm.SetLargessMade();
+            DataTable dtLg = DataHelperLocal.GetDataTable(@"select s.FLgBillID, s.mFItemID, s.mFQty, b.mFPrice,
+                (select top 1 m.MFitemID from Pr_LargessMx m where m.MInterID=s.FLgBillID and m.mFGiftFlag=0 order by m.MEntryID) as FParentID
+                from t_FL_LargessSets s inner join Pr_LargessMx b on b.MInterID=s.FLgBillID and b.MFitemID=s.mFItemID and b.mFGiftFlag=1");
+            foreach (DataRow dr in dtLg.Rows)
+            {
+                int lgID = CommFunc.ConvertDBNullToInt32(dr["FLgBillID"]);
+                AddDataRow_Lg(dr["mFItemID"].ToString(), CommFunc.ConvertDBNullToDecimal(dr["mFQty"]), CommFunc.ConvertDBNullToDecimal(dr["mFPrice"]),
+                    88, lgID, CommFunc.ConvertDBNullToInt32(dr["FParentID"]), lgID);
+            }
         }
         #endregion
 
