@@ -680,6 +680,8 @@ BEGIN
     LEFT JOIN VIP_UserInfo v ON v.VIP_InterID = k.mVIP_ID
     WHERE k.PBillNo = @PBillNo
     ORDER BY m.mEntryNO
+END
+GO
 
 -- pr_GetLargessSome: member promotions (types 90/91) over the bill's lines in t_FL_LargessSome (SysLargessMade.SetLargessSome):
 -- for a member, mFLgFlag = 1 and mFRealAmt = the lowest amount of the line under those promotions; nothing for a non-member

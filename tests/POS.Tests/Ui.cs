@@ -41,12 +41,13 @@ namespace POS.Tests
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (!form.Modal || handled.Contains(form) || !form.Visible) continue;
+                    // A window that has already answered itself (a stand-in closing on open) is left alone.
+                    if (!form.Modal || handled.Contains(form) || !form.Visible || form.DialogResult != DialogResult.None) continue;
                     handled.Add(form);
                     if (form.GetType().Name == "MessageBoxForm") seen.Add(MessageText(form));
                     // Answered from the message queue, not inside Tick: Mono does not tick a timer
                     // again while its handler runs, and an answer may open the next window.
-                    Action<Form> answer = next < answers.Length ? answers[next++] : f => f.DialogResult = DialogResult.Cancel;
+                    Action<Form> answer = next < answers.Length ? answers[next++] : f => { if (f.DialogResult == DialogResult.None) f.DialogResult = DialogResult.Cancel; };
                     Form target = form;
                     form.BeginInvoke((Action)(() => answer(target)));
                 }
