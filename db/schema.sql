@@ -587,6 +587,18 @@ INSERT INTO PayTypeInfo (mpayid, mpayzdm, mpayname, mpaylbmc, mKeyChr, mKeyWord,
 INSERT INTO PayTypeInfo (mpayid, mpayzdm, mpayname, mpaylbmc, mKeyChr, mKeyWord, mpayindex, FDeleted) VALUES (5, N'05', N'银行卡', N'银行卡', N'F2', 113, 2, 0)
 GO
 
+-- t_TRServiceLog: calls to outside services, e.g. a shift whose NC order push failed (SysFunction.WriteTRServiceLog)
+CREATE TABLE t_TRServiceLog (
+    FID int IDENTITY(1,1) PRIMARY KEY,
+    FKey nvarchar(50) NULL,
+    FCode nvarchar(20) NULL,
+    FRequest nvarchar(max) NULL,
+    FResponse nvarchar(max) NULL,
+    FStatus int NOT NULL DEFAULT (0),
+    FDate datetime NULL
+)
+GO
+
 -- t_PosHand: bills put aside with F11 and taken back with F12, the bill's tables as XML (frmMainWin A_SetDataHand/A_GetDataHand)
 CREATE TABLE t_PosHand (
     FHandID int IDENTITY(1,1) PRIMARY KEY,

@@ -26,7 +26,8 @@ namespace POS
                     //读取本地数据
                     var dtMoney = getMoneyDataSelect();
                     // Only pay IDs the server accepted (empty reply) are listed. The delete that
-                    // follows removes this stock's server rows that are not in the list.
+                    // follows removes this stock's server rows that are not in the list (all of
+                    // them when the list is empty).
                     string sPayIDs = "";
                     foreach (DataRow dr in dtMoney.Rows) {
                         // Insert if missing, then update, which gives an upsert keyed by stock and
@@ -58,7 +59,7 @@ namespace POS
                     }
 
                     //删除服务器多余的数据
-                    strSQL = string.Format("delete t_PosAccount where FStockID={0} and FPayID not in ({1})", SysVar.iStockID, sPayIDs);
+                    strSQL = string.Format("delete t_PosAccount where FStockID={0}" + (sPayIDs == "" ? "" : " and FPayID not in ({1})"), SysVar.iStockID, sPayIDs);
                     RmoWebService.SetPosExecuteSQL(strSQL);
                     #endregion
                     #region 上传交班数据
@@ -214,7 +215,7 @@ namespace POS
                     }
 
                     //删除服务器多余的数据
-                    strSQL = string.Format("delete t_PosAccount where FStockID={0} and FPayID not in ({1})", SysVar.iStockID, sPayIDs);
+                    strSQL = string.Format("delete t_PosAccount where FStockID={0}" + (sPayIDs == "" ? "" : " and FPayID not in ({1})"), SysVar.iStockID, sPayIDs);
                     RmoWebService.SetPosExecuteSQL(strSQL);
                     #endregion
                     #region 上传交班数据

@@ -63,9 +63,13 @@ namespace POS
             return CommFunc.ConvertDBNullToInt32(dt.Rows[0][0]);
         }
 
+        /// <summary>
+        /// 班次单号 Pr_PosClass.FClassBillNo；没有该班次时返回空串
+        /// </summary>
         public static string GetClassBillNo(int classId)
         {
-            throw new NotImplementedException("issue 8");
+            DataTable dt = DataHelperLocal.GetDataTable("select FClassBillNo from Pr_PosClass where KInterID=@id", new SqlParameter("@id", classId));
+            return dt.Rows.Count > 0 ? CommFunc.ConvertDBNullToString(dt.Rows[0][0]) : "";
         }
 
         public static int GetHeaQClassID(int classId)
@@ -210,9 +214,14 @@ namespace POS
                 new SqlParameter("@stock", SysVar.iStockID), new SqlParameter("@content", content), new SqlParameter("@batch", batchId));
         }
 
+        /// <summary>
+        /// 记录对NC中间库等外部服务的调用（t_TRServiceLog），如推送失败的班次
+        /// </summary>
         public static void WriteTRServiceLog(string key, string code, string request, string response, int status)
         {
-            throw new NotImplementedException("issue 8");
+            DataHelperLocal.ExecuteSQL("insert into t_TRServiceLog (FKey, FCode, FRequest, FResponse, FStatus, FDate) values (@key, @code, @req, @resp, @status, getdate())",
+                new SqlParameter("@key", key), new SqlParameter("@code", code), new SqlParameter("@req", request ?? ""),
+                new SqlParameter("@resp", response ?? ""), new SqlParameter("@status", status));
         }
 
         public static void WriteWxPayLog(string text, int kind, int status, bool isError)

@@ -1,12 +1,13 @@
 // Stand-in for Microsoft SQL Server: command line, start-up scripts and the TCP listener.
-// Usage: SqlServer --port N --data DIR [--script DBNAME=path.sql]...
+// Usage: SqlServer --port N --data DIR [--script DBNAME=path.sql]... [--http PORT --rmo DBNAME]
 // Each database (Initial Catalog) is the SQLite file DIR/<name>.db; a script runs only into a
-// database whose file does not exist yet.
+// database whose file does not exist yet. --http serves the head office's calls (HeadOffice.cs) on
+// the database named by --rmo.
 using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 
-int port = 1433; string data = ".";
+int port = 1433, http = 0; string data = ".", rmo = "RMO";
 var scripts = new List<(string db, string path)>();
 for (int i = 0; i + 1 < args.Length; i += 2)
 {
@@ -14,11 +15,13 @@ for (int i = 0; i + 1 < args.Length; i += 2)
     {
         case "--port": port = int.Parse(args[i + 1]); break;
         case "--data": data = args[i + 1]; break;
+        case "--http": http = int.Parse(args[i + 1]); break;
+        case "--rmo": rmo = args[i + 1]; break;
         case "--script":
             var kv = args[i + 1].Split('=', 2);
             if (kv.Length != 2) { Console.Error.WriteLine("--script expects DBNAME=path.sql"); return 2; }
             scripts.Add((kv[0], kv[1])); break;
-        default: Console.Error.WriteLine("usage: SqlServer --port N --data DIR [--script DBNAME=path.sql]..."); return 2;
+        default: Console.Error.WriteLine("usage: SqlServer --port N --data DIR [--script DBNAME=path.sql]... [--http PORT --rmo DBNAME]"); return 2;
     }
 }
 Directory.CreateDirectory(data);
@@ -46,6 +49,7 @@ foreach (var (db, path) in scripts)
 
 var listener = new TcpListener(IPAddress.Loopback, port);
 listener.Start();
+if (http > 0) HeadOffice.Start(http, data, rmo);
 Console.WriteLine($"listening on 127.0.0.1:{port}");
 Console.Out.Flush();
 while (true)

@@ -11,7 +11,9 @@ namespace POS.Tests
 {
     /// <summary>
     /// Starts the SQL Server replacement (stubs/SqlServer) on a free port with a scratch database
-    /// made from db/schema.sql, and points the program's SysVar.sLocalCon at it.
+    /// made from db/schema.sql, and points the program's SysVar.sLocalCon at it; the same server
+    /// plays the head office (database RMO from db/schema.sql and db/headoffice.sql) over HTTP on
+    /// another free port, which the store's Parameter_Pos.FWebServiceUrl points at.
     /// </summary>
     public sealed class Database : IDisposable
     {
@@ -21,12 +23,13 @@ namespace POS.Tests
 
         public Database()
         {
-            int port = FreePort();
+            int port = FreePort(), http = FreePort();
             dataDir = Path.Combine(Path.GetTempPath(), "pos-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataDir);
             string dll = Path.Combine(Root, "stubs", "SqlServer", "bin", "Debug", "net10.0", "SqlServer.dll");
             var info = new ProcessStartInfo("dotnet",
-                string.Format("\"{0}\" --port {1} --data \"{2}\" --script POS=\"{3}\"", dll, port, dataDir, Path.Combine(Root, "db", "schema.sql")))
+                string.Format("\"{0}\" --port {1} --data \"{2}\" --script POS=\"{3}\" --script RMO=\"{3}\" --script RMO=\"{4}\" --http {5} --rmo RMO",
+                    dll, port, dataDir, Path.Combine(Root, "db", "schema.sql"), Path.Combine(Root, "db", "headoffice.sql"), http))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -43,6 +46,7 @@ namespace POS.Tests
                 UserID = "sa",
                 Password = "pos",
             }.ConnectionString;
+            DataHelperLocal.ExecuteSQL("update Parameter_Pos set FWebServiceUrl=@url", new SqlParameter("@url", "http://127.0.0.1:" + http + "/"));
         }
 
         public void Dispose()
