@@ -28,6 +28,7 @@ namespace POS.Tests
             string shown = null;
             try
             {
+                string url = (string)Row("Parameter_Pos")["FWebServiceUrl"];
                 var messages = Ui.Answer(() => Ui.Call(win, "A_SetParaSetup"), f =>
                 {
                     var dgv2 = Ui.Find<DataGridView>(f, "DGV2").Rows[0].Cells;
@@ -41,7 +42,7 @@ namespace POS.Tests
                 }, Ui.Ok);
 
                 Assert.Equal(new[] { "保存成功！" }, messages);
-                Assert.Equal("欢迎光临|http://127.0.0.1:8090/|本店|9600|60|1|2|3|5|YHK", shown);
+                Assert.Equal("欢迎光临|" + url + "|本店|9600|60|1|2|3|5|YHK", shown);
                 Assert.Equal(new object[] { "新年快乐", true }, new[] { "PrinTitle1", "mFMergedRowFlag" }.Select(c => Row("Parameter_Pos")[c]));
                 Assert.True(SysVar.bMergedRowFlag);
             }
