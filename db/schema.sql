@@ -280,7 +280,8 @@ CREATE TABLE VIP_UserInfo (
     mSpareJe decimal(18,2) NOT NULL DEFAULT (0),
     FAmountStr nvarchar(200) NULL,
     FMallMemberID int NOT NULL DEFAULT (0),
-    Birthday datetime NULL
+    Birthday datetime NULL,
+    FPassword nvarchar(200) NULL
 )
 CREATE TABLE VIP_Group (
     VGItemID int NOT NULL PRIMARY KEY,

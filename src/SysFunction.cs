@@ -54,7 +54,7 @@ namespace POS
         public static string GetBillNo_Rmo(string prefix, string table, string field)
         {
             string head = prefix + DateTime.Now.ToString("yyyyMMdd");
-            DataTable dt = RmoWebService.GetPosDataTableBySql("select max(" + field + ") from " + table + " where " + field + " like '" + head + "%'");
+            DataTable dt = RmoWebService.GetPosDataTableBySql("select max(" + field + ") as FBillNo from " + table + " where " + field + " like '" + head + "%'");
             return dt == null ? "" : NextBillNo(head, dt);
         }
 

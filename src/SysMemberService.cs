@@ -71,7 +71,7 @@ namespace POS
         {
             DataTable dtVip = RmoWebService.GetPosDataTableBySql("select * from VIP_UserInfo where VIP_InterID=" + memberId);
             DataTable dtJe = RmoWebService.GetPosDataTableBySql("select * from VIP_SpareJe where 1=0");
-            DataTable dtID = RmoWebService.GetPosDataTableBySql("select isnull(max(KInterID),0)+1 from VIP_SpareJe");
+            DataTable dtID = RmoWebService.GetPosDataTableBySql("select isnull(max(KInterID),0)+1 as FID from VIP_SpareJe");
             if (dtVip == null || dtJe == null || dtID == null || dtVip.Rows.Count == 0) return 0;
 
             int id = CommFunc.ConvertDBNullToInt32(dtID.Rows[0][0]);

@@ -720,7 +720,7 @@ namespace POS
 						dInt = (int)Math.Floor(Convert.ToDecimal(lblRealAmt.Text) / posOrdersRewardProportion);
 					}
 				}
-				dtMaster.Rows[0]["pointBalance"] = (decimal)SysVar.member.point + dInt;  
+				dtMaster.Rows[0]["pointBalance"] = (SysVar.member == null ? 0 : (decimal)SysVar.member.point) + dInt;  
 			}
 			dtMaster.Rows[0]["VIP_Integral"] = dInt;
 			dtMaster.Rows[0]["FIntegralFlag"] = 0;

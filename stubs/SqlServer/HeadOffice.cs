@@ -78,9 +78,11 @@ static class HeadOffice
                 string V(Col c, DataRowVersion v) { var p = "@v" + ctx.V.Count; ctx.V[p] = new Var { T = c.T, Val = Functions.Coerce(r[c.Name, v], c.T) }; return p; }
                 string Where() => string.Join(" and ", cols.Where(c => c.Key).Select(c => $"[{c.Name}] = {V(c, DataRowVersion.Original)}"));
                 var set = cols.Where(c => !c.Ident).ToList();
+                // As SqlCommandBuilder does, an insert leaves out the columns the row has no value for, so their defaults apply.
+                var ins = r.RowState == DataRowState.Added ? set.Where(c => r[c.Name] != DBNull.Value).ToList() : set;
                 s.RunBatch(r.RowState switch
                 {
-                    DataRowState.Added => $"insert into [{name}] ({string.Join(",", set.Select(c => $"[{c.Name}]"))}) values ({string.Join(",", set.Select(c => V(c, DataRowVersion.Current)))})",
+                    DataRowState.Added => $"insert into [{name}] ({string.Join(",", ins.Select(c => $"[{c.Name}]"))}) values ({string.Join(",", ins.Select(c => V(c, DataRowVersion.Current)))})",
                     DataRowState.Deleted => $"delete from [{name}] where {Where()}",
                     _ => $"update [{name}] set {string.Join(",", set.Select(c => $"[{c.Name}] = {V(c, DataRowVersion.Current)}"))} where {Where()}",
                 }, ctx);

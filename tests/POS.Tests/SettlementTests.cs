@@ -27,7 +27,7 @@ namespace POS.Tests
         {
             win.Close();
             PayGateway.NextTransactionID = "";
-            DataHelperLocal.ExecuteSQL("delete from PayTypeInfo where mpayid not in (0, 5) update Parameter_Pos set mFPay_type=0, mFUPOSComPort=0, mFUPOS_Type=0");
+            DataHelperLocal.ExecuteSQL("delete from PayTypeInfo where mpayid not in (0, 5) update Parameter_Pos set mFPay_type=0, mFUPOSComPort=0, mFUPOS_Type=0, mFiled_05=0");
             new SysClass().GetSysPara();
         }
 
@@ -117,6 +117,62 @@ namespace POS.Tests
             Assert.Equal(9, pays.Rows[0]["POS_PayID"]);
             Assert.Equal("WX4200001", pays.Rows[0]["POS_CardNo"]);
             Assert.Equal(63.5m, pays.Rows[0]["POS_PayJe"]);
+        }
+    
+
+        [Fact]
+        public void MembersStoredValuePaymentLowersTheBalanceAtHeadOffice()
+        {
+            string balance = KSSecurity.Security.Encrypt("200");
+            DataHelperLocal.ExecuteSQL(@"delete from VIP_UserInfo delete from VIP_Group
+                insert into VIP_Group (VGItemID, VG_mc, VIPCardLx) values (1, N'储值卡', 1)
+                insert into PayTypeInfo (mpayid, mpayname, mKeyChr, mKeyWord, mpayindex) values (1, N'储值卡', 'F4', 115, 1)
+                insert into VIP_UserInfo (VIP_InterID, CardNo, UserName, VIP_VGID, CardType, mSpareJe) values (1, '8001', N'王芳', 1, 1, 200)");
+            Assert.Equal("", RmoWebService.SetPosExecuteSQL("delete from VIP_SpareJe delete from VIP_UserInfo " +
+                "insert into VIP_UserInfo (VIP_InterID, CardNo, UserName, VIP_VGID, CardType, mSpareJe, FAmountStr) values (1, '8001', N'王芳', 1, 1, 200, '" + balance + "')"));
+            Ui.Answer(() => Shop.Key(win, "", Keys.F7), f =>
+            {
+                Ui.Find<TextBox>(f, "txtSendKey").Text = "8001";
+                Ui.Find<Button>(f, "btnOK").PerformClick();
+            });
+
+            var messages = Ui.Answer(() => Ui.Call(win, "btnBalance_Click", null, null), Pay("63.50", ""));
+
+            Assert.Empty(messages);
+            DataRow member = RmoWebService.GetPosDataTableBySql("select mSpareJe, FAmountStr from VIP_UserInfo where VIP_InterID=1").Rows[0];
+            Assert.Equal(136.5m, member["mSpareJe"]);
+            Assert.Equal(136.5m, KSSecurity.Security.DecryptToDecimal((string)member["FAmountStr"]));
+            DataTable moves = RmoWebService.GetPosDataTableBySql("select KInterID, mVIPSpareJe from VIP_SpareJe where mVIPID=1");
+            Assert.Equal(-63.5m, moves.Rows[0]["mVIPSpareJe"]);
+            DataRow pay = DataHelperLocal.GetDataTable("select * from Pr_PosPay").Rows[0];
+            Assert.Equal(1, pay["POS_PayID"]);
+            Assert.Equal(moves.Rows[0]["KInterID"], pay["FVIP_SpareJeID"]);
+        }
+
+        [Fact]
+        public void CouponFoundByNumberPaysItsAmountAndAWrongPasswordIsRefused()
+        {
+            DataHelperLocal.ExecuteSQL(@"insert into PayTypeInfo (mpayid, mpayname, mKeyChr, mKeyWord, mpayindex) values (13, N'购物券', 'F5', 116, 3)
+                update Parameter_Pos set mFiled_05=2");
+            new SysClass().GetSysPara();
+            Assert.Equal("", RmoWebService.SetPosExecuteSQL("delete from VIP_CouponSend insert into VIP_CouponSend (FCouSendNo, FVIP_ID, FCouponType, FAmount1, FPassword) " +
+                "values ('Q001', 0, 2, 20, '" + KSSecurity.Security.Encrypt("888") + "')"));
+            DataHelperLocal.ExecuteSQL("update ProductK set FCouponType=2");
+            Ui.Answer(() => Shop.Key(win, "", Keys.F6), Ui.Ok);
+            Shop.Key(win, "1001");
+            Action<Form> couponNo = f => { Ui.Find<TextBox>(f, "txtSendKey").Text = "Q001"; Ui.Find<Button>(f, "btnOK").PerformClick(); };
+            Action<Form> password = f => { Ui.Find<TextBox>(f, "txtSendKey").Text = "111"; Ui.Find<Button>(f, "btnOK").PerformClick(); };
+
+            var messages = Ui.Answer(() => Ui.Call(win, "btnBalance_Click", null, null), Pay("F5", "63.50", "F5", "63.50", "F1", "43.5", ""),
+                couponNo, password, Ui.Ok, Ui.Ok,
+                couponNo, f => { Ui.Find<TextBox>(f, "txtSendKey").Text = "888"; Ui.Find<Button>(f, "btnOK").PerformClick(); });
+
+            Assert.Equal(new[] { "密码错误!", "购物券支付失败！" }, messages);
+            DataTable pays = DataHelperLocal.GetDataTable("select POS_PayID, POS_PayJe, POS_CardNo from Pr_PosPay order by POS_PayID");
+            Assert.Equal(2, pays.Rows.Count);
+            Assert.Equal(20m, pays.Rows[1]["POS_PayJe"]);
+            Assert.Equal("Q001", pays.Rows[1]["POS_CardNo"]);
+            Assert.Equal(1, RmoWebService.GetPosDataTableBySql("select Fstatus from VIP_CouponSend where FCouSendNo='Q001'").Rows[0][0]);
         }
     }
 }

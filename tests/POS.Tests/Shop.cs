@@ -32,9 +32,10 @@ namespace POS.Tests
                 new SqlParameter("@przdm", przdm), new SqlParameter("@price", price), new SqlParameter("@mode", priceMode), new SqlParameter("@group", isGroup));
         }
 
-        /// <summary>Logs in through frmLogin as a cashier does.</summary>
+        /// <summary>Loads the parameters and logs in through frmLogin, as the program starts.</summary>
         public static void Login(string code, string password)
         {
+            new SysClass().GetSysPara();
             var login = new frmLogin();
             Ui.Answer(() => login.ShowDialog(), f =>
             {
