@@ -55,12 +55,7 @@ namespace POS
             lblAmount.Text = "0.00";
             lbMoney.Text = "0.00";
             txtTotalAmt.Text = "";
-            lblVIP.Text = "会  员:";
-            txtCardNo.Text = "";
-            txtCardNo.Tag = 0;
-            txtVipName.Text = "";
-            txtSpareFs.Text = "";
-            lbpoint.Text = "积分余额(门店):";
+            A_SetMemberCustDisp(false, 0);
             lblSeller.Text = "营业员:";
             currentAddPrzdm = 0;
             currentAddPrzdmQty = 0;
