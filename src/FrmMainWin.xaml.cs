@@ -334,6 +334,16 @@ namespace POS
                 Row_NewDetail["mFPromType"] = iPromType;
                 Row_NewDetail["code"] = strcode;
                 int iMemberId = Convert.ToInt32(Row_MasterItem["mVIP_ID"]);
+                if (iMemberId > 0 && !isGiftRow && (SysVar.mFScaleVipPrice == 1 || iPricemode == 0))
+                {
+                    decimal dVipPrice = sFun.GetVipPrice(iMemberId, mItemID, dPrice, ref iPromType);
+                    if (CommFunc.ConvertDBNullToDecimal(Row_NewDetail["mFActualPrice"]) > dVipPrice && dVipPrice > 0)
+                    {
+                        Row_NewDetail["mFActualPrice"] = dVipPrice;
+                        Row_NewDetail["mFPromType"] = iPromType;
+                        DiscountRate = 0;
+                    }
+                }
 
                 //会员定价也有最低价控制问题
 

@@ -612,6 +612,7 @@ namespace POS
                     btnDisAll_Click(null, null);
                     break;
             }
+            e.SuppressKeyPress = e.KeyValue == 106 || e.KeyValue == 107 || e.KeyValue == 111 || e.KeyValue == 191 || e.KeyValue == 187;
         }
 
         public void A_setClassTo()

@@ -463,12 +463,13 @@ namespace POS
         private static Thread upThread = null;
 
         /// <summary>
-        /// 启动后台线程：探测总部（SysVar.NetState），再循环上传结算方式、交班与交款单（FcInterfaces.upClassAndMoneyData），每个进程只启动一次
+        /// 探测总部（SysVar.NetState），再启动后台线程循环上传结算方式、交班与交款单（FcInterfaces.upClassAndMoneyData），线程每个进程只启动一次
         /// </summary>
         private void A_SetDataExStar()
         {
+            RmoWebService.setRmo();
             if (upThread != null) return;
-            upThread = new Thread(() => { RmoWebService.setRmo(); FcInterfaces.upClassAndMoneyData(); });
+            upThread = new Thread(FcInterfaces.upClassAndMoneyData);
             upThread.IsBackground = true;
             upThread.Start();
         }

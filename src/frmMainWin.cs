@@ -167,6 +167,7 @@ namespace POS
             //加载小票打印机并设置相应字体
             BindRsPos();
 
+            ActiveControl = txtSendKey;
             txtSendKey.Focus();
             A_SetDataExStar();
 

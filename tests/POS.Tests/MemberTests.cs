@@ -54,11 +54,17 @@ namespace POS.Tests
             Assert.Equal(1, Master["mVIP_ID"]);
             Assert.Equal("8.00", Total);
 
+            // Scanned after the member: the member price too.
+            Shop.Key(win, "1001");
+            Assert.Equal(8m, Lines.Rows[1]["mFActualPrice"]);
+            Assert.Equal("16.00", Total);
+
             var messages = Ui.Answer(() => Shop.Key(win, "", Keys.F7), Ui.Ok);
             Assert.Equal(new[] { "要取消会员选择吗?" }, messages);
             Assert.Equal(10m, Lines.Rows[0]["mFActualPrice"]);
+            Assert.Equal(10m, Lines.Rows[1]["mFActualPrice"]);
             Assert.Equal(0, Master["mVIP_ID"]);
-            Assert.Equal("10.00", Total);
+            Assert.Equal("20.00", Total);
         }
 
         [Fact]
@@ -140,7 +146,8 @@ namespace POS.Tests
             win.Close();
             DataHelperLocal.ExecuteSQL(@"insert into VIP_UserInfo (VIP_InterID, CardNo, UserName, Birthday) values (2, '8002', N'赵强', dateadd(day, 1, dateadd(year, -30, getdate())))
                 update Parameter set mVIP_Link=1");
-            SysVar.NetState = true;
+            // As at the program's start: the head office has not been probed yet.
+            SysVar.NetState = false;
             string[] names = null;
             try
             {
@@ -152,7 +159,6 @@ namespace POS.Tests
             }
             finally
             {
-                SysVar.NetState = false;
                 DataHelperLocal.ExecuteSQL("update Parameter set mVIP_Link=0");
             }
             Assert.Equal(new[] { "王芳" }, names);
