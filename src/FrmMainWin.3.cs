@@ -426,6 +426,7 @@ namespace POS
                 vipIDData = CommFunc.ConvertDBNullToInt32(drMaster["mVIP_ID"]);
                 //根据商品集合获取促销赠品
                 dtData = (DataTable)this.binDetail.DataSource;
+                DataTable dtBefore = dtData.Copy();
                 slm = new SysLargessMade();
                 // Promotion gifts are computed in this order before payment; the gift rows are
                 // added to the same detail table that the payment form receives.
@@ -474,6 +475,8 @@ namespace POS
                     // If payment is cancelled, the gift rows added above are taken back out so the
                     // sale returns to its previous state.
                     slm.SetLargessSomeUn(dtData);
+                    dtData.Clear();
+                    dtData.Merge(dtBefore);
                 }
                 f.Dispose();
             }

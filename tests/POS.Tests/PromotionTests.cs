@@ -13,7 +13,7 @@ namespace POS.Tests
 
         public PromotionTests()
         {
-            Shop.Clear("handlers", "t_PosRights", "ProductK", "SalesPriceAdjust", "t_GoodsPromotion", "Pr_LargessK", "Pr_LargessMx", "t_FL_LargessSome", "t_FL_LargessMade", "t_FL_LargessSets");
+            Shop.Clear("handlers", "t_PosRights", "ProductK", "SalesPriceAdjust", "t_GoodsPromotion", "Pr_LargessK", "Pr_LargessMx", "t_FL_LargessSome", "t_FL_LargessMade", "t_FL_LargessSets", "VIP_UserInfo");
             DataHelperLocal.ExecuteSQL("update Parameter_Pos set mFMergedRowFlag=0, mFSelLgType=0, mFLgDisFlag=0");
             Shop.AddCashier(1, "001", "123");
             Shop.AddProduct(101, "1001", "可乐", 3.5m);
@@ -115,17 +115,28 @@ namespace POS.Tests
         [Fact]
         public void CancelledPaymentRestoresTheFreeAndTheMembersLines()
         {
+            DataHelperLocal.ExecuteSQL("update Parameter_Pos set mFSelLgType=1 insert into VIP_UserInfo (VIP_InterID, CardNo, UserName) values (7, '8007', N'王芳')");
             Promo(1, 4, 1, (101, 2, 0, 0));
             Promo(2, 90, 1, (102, 0, 5m, 0));
+            Promo(4, 0, 1, (104, 2, 0, 0), (103, 1, 0.5m, 1));
+            Shop.AddProduct(104, "1004", "面包", 4m);
+            new SysClass().GetSysPara();
             Scan("1001", 3);
             Scan("1002", 2);
+            Scan("1004", 2);
+            Ui.Answer(() => Shop.Key(win, "", Keys.F7), f => { Ui.Find<TextBox>(f, "txtSendKey").Text = "8007"; Ui.Find<Button>(f, "btnOK").PerformClick(); });
+            string Bill() => string.Join(";", Lines.Rows.Cast<DataRow>().Select(r => string.Join(",", r["mFItemID"], r["mFQty"], r["mFActualPrice"], r["mFActualAmount"], r["mFDataType"])));
+            string before = Bill();
 
-            SysLargessMade slm = Settle(7);
-            Assert.Equal(17m, Sum("mFActualAmount"));
-
-            slm.SetLargessSomeUn(Lines);
-            Assert.Equal(new[] { 7m, 12m, 3.5m }, Lines.Rows.Cast<DataRow>().Select(r => (decimal)r["mFActualAmount"]));
-            Assert.All(Lines.Rows.Cast<DataRow>(), r => Assert.Equal(r["mFPrice"], r["mFActualPrice"]));
+            // Enter opens the payment window at the promotions' amount, Esc closes it: the bill is as it was.
+            var due = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                Ui.Answer(() => Shop.Key(win, ""), f => { due[i] = Ui.Find<Label>(f, "lblRealAmt").Text; f.DialogResult = DialogResult.Cancel; });
+                Assert.Equal(before, Bill());
+                Assert.Equal("30.50", Ui.Find<Label>(win, "lbMoney").Text);
+            }
+            Assert.Equal(new[] { "25.50", "25.50" }, due);
         }
 
         [Fact]
