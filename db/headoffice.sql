@@ -117,6 +117,12 @@ CREATE TABLE VIP_CouponSend (
 )
 GO
 
+-- RmoWebService.SetPosClass: registers a shift opened at a store (frmClassBegin); answers its KInterID here
+CREATE PROCEDURE SetPosClass @FClassBillNo nvarchar(50), @FClassName nvarchar(50), @FUserID int, @FStockID int, @BeginBoxMoney decimal(18,2) AS
+INSERT INTO Pr_PosClass (FClassBillNo, FClassName, FUserID, FStockID, FDate_begin, BeginBoxMoney) VALUES (@FClassBillNo, @FClassName, @FUserID, @FStockID, GETDATE(), @BeginBoxMoney)
+SELECT SCOPE_IDENTITY() AS KInterID
+GO
+
 -- RmoWebService.GetMemberBalance: the member's balance row (FAmountStr is the encrypted balance)
 CREATE PROCEDURE GetMemberBalance @memberId int AS
 SELECT VIP_InterID, mSpareJe, FAmountStr, FVIP_Type FROM VIP_UserInfo WHERE VIP_InterID = @memberId AND CardState = 0

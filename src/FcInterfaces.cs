@@ -1,6 +1,8 @@
 using POS;
 using System;
+using System.Collections;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection.Emit;
 using System.Threading;
@@ -147,6 +149,24 @@ namespace POS
                             // regardless of the replies to the detail inserts.
                             strSQL = string.Format("update t_PosDeposit set K_UpBz=1 where KInterID={0}", dr["KInterID"]);
                             DataHelperLocal.ExecuteSQL(strSQL);
+                        }
+                    }
+                    #endregion
+                    #region 上传销售单据
+                    // Each bill not yet uploaded (K_Upbz 0) is saved at head office with its lines and
+                    // payments in one call, then it and its lines are marked uploaded.
+                    string[] aBillTables = { "Pr_PosK", "Pr_PosMx", "Pr_PosPay" };
+                    foreach (DataRow dr in DataHelperLocal.GetDataTable("select KInterID from Pr_PosK where K_Upbz=0").Rows) {
+                        DataSet dsBill = DataHelperLocal.GetDataSet("select * from Pr_PosK where KInterID=@id select * from Pr_PosMx where MInterID=@id select * from Pr_PosPay where MInterID=@id",
+                            new SqlParameter("@id", dr["KInterID"]));
+                        Hashtable htBill = new Hashtable();
+                        for (int i = 0; i < aBillTables.Length; i++) {
+                            dsBill.Tables[i].TableName = aBillTables[i];
+                            foreach (DataRow drBill in dsBill.Tables[i].Rows) drBill.SetAdded();
+                            htBill.Add(aBillTables[i], "select * from " + aBillTables[i]);
+                        }
+                        if (RmoWebService.SaveDataEx(dsBill, htBill) > 0) {
+                            DataHelperLocal.ExecuteSQL("update Pr_PosK set K_Upbz=1 where KInterID=@id update Pr_PosMx set Mx_UpBz=1 where MInterID=@id", new SqlParameter("@id", dr["KInterID"]));
                         }
                     }
                     #endregion

@@ -133,6 +133,15 @@ namespace POS
         }
 
         /// <summary>
+        /// 在总部登记门店新开的班次，返回总部的班次 ID（门店记在 Pr_PosClass.FHeaQ_InterID）；出错返回 0
+        /// </summary>
+        public static int SetPosClass(string classBillNo, string className, int userId, int stockId, decimal beginBoxMoney)
+        {
+            DataSet ds = TryCall("SetPosClass", "FClassBillNo", classBillNo, "FClassName", className, "FUserID", userId, "FStockID", stockId, "BeginBoxMoney", beginBoxMoney);
+            return ds == null ? 0 : CommFunc.ConvertDBNullToInt32(ds.Tables[0].Rows[0]["KInterID"]);
+        }
+
+        /// <summary>
         /// 探测总部服务，设置联网状态 SysVar.NetState
         /// </summary>
         public static void setRmo()

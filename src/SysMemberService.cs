@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Data.SqlClient;
 using System.Windows.Forms;
 
 namespace POS
@@ -65,7 +66,7 @@ namespace POS
         }
 
         /// <summary>
-        /// 总部：记一笔储值流水，更新会员余额（明文 mSpareJe 与密文 FAmountStr）；返回流水 ID，失败返回 0
+        /// 总部：记一笔储值流水，更新会员余额（明文 mSpareJe 与密文 FAmountStr），本地会员的余额随之更新；返回流水 ID，失败返回 0
         /// </summary>
         private int A_SaveSpareJe(int memberId, decimal amount, string amountStr, string billNo)
         {
@@ -98,6 +99,8 @@ namespace POS
             ht.Add("1", "select * from VIP_UserInfo");
             ht.Add("2", "select * from VIP_SpareJe");
             if (RmoWebService.SaveDataEx(dsSave, ht) <= 0) return 0;
+            DataHelperLocal.ExecuteSQL("update VIP_UserInfo set mSpareJe = @je, FAmountStr = @str where VIP_InterID = @id",
+                new SqlParameter("@je", dtVip.Rows[0]["mSpareJe"]), new SqlParameter("@str", amountStr), new SqlParameter("@id", memberId));
             SysVar.mVIP_SpareJeID = id;
             return id;
         }

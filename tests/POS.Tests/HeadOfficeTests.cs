@@ -24,18 +24,18 @@ namespace POS.Tests
         private static object[] HeadRows(string sql) => RmoWebService.GetPosDataTableBySql(sql).Rows.Cast<DataRow>().Select(r => r.ItemArray.Length == 1 ? r[0] : r.ItemArray).ToArray();
 
         /// <summary>The sales window starts the upload loop once per run; it is stopped so that a test runs its own pass.</summary>
-        private static void StopUploads()
+        internal static void StopUploads()
         {
             var t = (Thread)typeof(frmMainWin).GetField("upThread", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             if (t != null) { t.Abort(); t.Join(); }
         }
 
-        /// <summary>Runs the upload loop until its first pass has marked the deposit slips uploaded, then stops it.</summary>
-        private static void RunFirstPass()
+        /// <summary>Runs the upload loop until its first pass has marked the deposit slips (or what pending finds) uploaded, then stops it.</summary>
+        internal static void RunFirstPass(string pending = "select 1 from t_PosDeposit where K_UpBz=0")
         {
             var t = new Thread(FcInterfaces.upClassAndMoneyData) { IsBackground = true };
             t.Start();
-            for (int i = 0; i < 300 && DataHelperLocal.CheckData("select 1 from t_PosDeposit where K_UpBz=0"); i++) Thread.Sleep(100);
+            for (int i = 0; i < 300 && DataHelperLocal.CheckData(pending); i++) Thread.Sleep(100);
             t.Abort();
             t.Join();
         }
@@ -106,20 +106,22 @@ namespace POS.Tests
         [Fact]
         public void ShiftPushedToNcKeepsTheOrderNumber()
         {
-            DataHelperLocal.ExecuteSQL("insert into Pr_PosClass (KInterID, FClassBillNo, FHeaQ_InterID) values (4, 'BC04', 1)");
-            Head("insert into Pr_PosClass (FClassBillNo) values ('BC04')");
+            // The shift is opened as a cashier opens it, which registers it at head office.
+            var begin = new frmClassBegin();
+            Ui.Answer(() => begin.ShowDialog(), f => Ui.Find<Button>(f, "btnOK").PerformClick());
+            int shift = SysVar.iClassID;
             SysVar.financeID = (int)sysEnum.enumFinance.NC5;
             try
             {
-                var texts = Ui.Answer(() => Assert.True(NccController.SetClassOrderToAPI(4)), Ui.Ok);
-                string order = (string)DataHelperLocal.GetDataTable("select FBillcode from Pr_PosClass where KInterID=4 and FStepsFlag01=1").Rows[0][0];
+                var texts = Ui.Answer(() => Assert.True(NccController.SetClassOrderToAPI(shift)), Ui.Ok);
+                string order = (string)DataHelperLocal.GetDataTable("select FBillcode from Pr_PosClass where KInterID=" + shift + " and FStepsFlag01=1").Rows[0][0];
                 Assert.Equal(new[] { "NC提交订单成功，NC订单号:" + order }, texts);
                 Assert.Equal(new object[] { new object[] { 2, order } }, HeadRows("select ncStatus, invoiceNo from Pr_PosClass"));
 
                 // Pushed again, NC says the order exists; once confirmed its number is kept.
-                texts = Ui.Answer(() => Assert.True(NccController.SetClassOrderToAPI(4)), Ui.Ok, Ui.Ok, Ui.Ok);
+                texts = Ui.Answer(() => Assert.True(NccController.SetClassOrderToAPI(shift)), Ui.Ok, Ui.Ok, Ui.Ok);
                 Assert.Equal(3, texts.Count);
-                Assert.Equal(order, DataHelperLocal.GetDataTable("select FBillcode from Pr_PosClass where KInterID=4").Rows[0][0]);
+                Assert.Equal(order, DataHelperLocal.GetDataTable("select FBillcode from Pr_PosClass where KInterID=" + shift).Rows[0][0]);
             }
             finally
             {

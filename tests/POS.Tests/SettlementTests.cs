@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -80,6 +81,22 @@ namespace POS.Tests
         }
 
         [Fact]
+        public void PaidBillIsUploadedToHeadOfficeWithItsLinesAndPayments()
+        {
+            HeadOfficeTests.StopUploads();
+            Assert.Equal("", RmoWebService.SetPosExecuteSQL("delete from Pr_PosK delete from Pr_PosMx delete from Pr_PosPay"));
+            Ui.Answer(() => Ui.Call(win, "btnBalance_Click", null, null), Pay("100", ""));
+
+            HeadOfficeTests.RunFirstPass("select 1 from Pr_PosK where K_Upbz=0");
+
+            Assert.True(DataHelperLocal.CheckData("select 1 from Pr_PosK where K_Upbz=1"));
+            Assert.True(DataHelperLocal.CheckData("select 1 from Pr_PosMx where Mx_UpBz=1"));
+            DataTable bill = RmoWebService.GetPosDataTableBySql(@"select k.PBillNo, k.PRealAmount, m.mFName, p.POS_PayJe from Pr_PosK k
+                join Pr_PosMx m on m.MInterID=k.KInterID join Pr_PosPay p on p.MInterID=k.KInterID");
+            Assert.Equal(new object[] { DataHelperLocal.GetDataTable("select PBillNo from Pr_PosK").Rows[0][0], 63.5m, "牛奶", 63.5m }, bill.Rows.Cast<DataRow>().Single().ItemArray);
+        }
+
+        [Fact]
         public void PaymentBelowTheAmountDueDoesNotSave()
         {
             var messages = Ui.Answer(() => Ui.Call(win, "btnBalance_Click", null, null), Pay("50", ""), Ui.Ok);
@@ -147,6 +164,8 @@ namespace POS.Tests
             DataRow pay = DataHelperLocal.GetDataTable("select * from Pr_PosPay").Rows[0];
             Assert.Equal(1, pay["POS_PayID"]);
             Assert.Equal(moves.Rows[0]["KInterID"], pay["FVIP_SpareJeID"]);
+            // The store's member row, which the receipt and the next sale read, holds the same balance.
+            Assert.Equal(136.5m, DataHelperLocal.GetDataTable("select mSpareJe from VIP_UserInfo where VIP_InterID=1").Rows[0][0]);
         }
 
         [Fact]
