@@ -463,7 +463,7 @@ namespace POS
         private static Thread upThread = null;
 
         /// <summary>
-        /// 探测总部（SysVar.NetState），再启动后台线程循环上传结算方式、交班与交款单（FcInterfaces.upClassAndMoneyData），线程每个进程只启动一次
+        /// 探测总部（SysVar.NetState），再启动后台线程循环上传结算方式、交班、交款单与销售单据（FcInterfaces.upClassAndMoneyData），线程每个进程只启动一次
         /// </summary>
         private void A_SetDataExStar()
         {
