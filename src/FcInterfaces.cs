@@ -64,6 +64,8 @@ namespace POS
                     strSQL = string.Format("delete t_PosAccount where FStockID={0}" + (sPayIDs == "" ? "" : " and FPayID not in ({1})"), SysVar.iStockID, sPayIDs);
                     RmoWebService.SetPosExecuteSQL(strSQL);
                     #endregion
+                    // Shifts opened while head office could not be reached are registered there first.
+                    SysFunction.SetHeaQClassID();
                     #region 上传交班数据
                     // Shifts that have an NC bill code but no FStepsFlag08 yet.
                     strSQL = "select * from Pr_PosClass where ISNULL(FBillcode,'')!='' and ISNULL(FStepsFlag08,0)=0";

@@ -179,6 +179,7 @@ namespace POS
                 return true;
             }
             try {
+                SysFunction.SetHeaQClassID();
 
                 // Refreshes the bill count of open shifts (FOffWorkFlag 0, FHeaQ_InterID > 0) from
                 // the number of Pr_PosK rows for each mClassID.

@@ -91,6 +91,21 @@ namespace POS
             DataTable dt = DataHelperLocal.GetDataTable("select FHeaQ_InterID from Pr_PosClass where KInterID=@id", new SqlParameter("@id", classId));
             return dt.Rows.Count > 0 ? CommFunc.ConvertDBNullToInt32(dt.Rows[0][0]) : 0;
         }
+
+        /// <summary>
+        /// 在总部登记还没有总部 ID 的班次（总部连不上时开的班，FHeaQ_InterID 为 0），记下总部的班次 ID；总部不应答时留待下次
+        /// </summary>
+        public static void SetHeaQClassID()
+        {
+            DataTable dt = DataHelperLocal.GetDataTable("select KInterID, FClassBillNo, FClassName, FUserID, FStockID, BeginBoxMoney from Pr_PosClass where FHeaQ_InterID=0");
+            foreach (DataRow dr in dt.Rows)
+            {
+                int heaqId = RmoWebService.SetPosClass(CommFunc.ConvertDBNullToString(dr["FClassBillNo"]), CommFunc.ConvertDBNullToString(dr["FClassName"]),
+                    CommFunc.ConvertDBNullToInt32(dr["FUserID"]), CommFunc.ConvertDBNullToInt32(dr["FStockID"]), CommFunc.ConvertDBNullToDecimal(dr["BeginBoxMoney"]));
+                if (heaqId == 0) return;
+                DataHelperLocal.ExecuteSQL("update Pr_PosClass set FHeaQ_InterID=@heaq where KInterID=@id", new SqlParameter("@heaq", heaqId), new SqlParameter("@id", dr["KInterID"]));
+            }
+        }
         #endregion
 
         #region 金额精度

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -122,6 +123,29 @@ namespace POS.Tests
                 texts = Ui.Answer(() => Assert.True(NccController.SetClassOrderToAPI(shift)), Ui.Ok, Ui.Ok, Ui.Ok);
                 Assert.Equal(3, texts.Count);
                 Assert.Equal(order, DataHelperLocal.GetDataTable("select FBillcode from Pr_PosClass where KInterID=" + shift).Rows[0][0]);
+            }
+            finally
+            {
+                SysVar.financeID = 0;
+            }
+        }
+
+        [Fact]
+        public void ShiftOpenedWhileHeadOfficeIsAwayIsRegisteredAtHandover()
+        {
+            string url = (string)DataHelperLocal.GetDataTable("select FWebServiceUrl from Parameter_Pos").Rows[0][0];
+            DataHelperLocal.ExecuteSQL("update Parameter_Pos set FWebServiceUrl='http://127.0.0.1:1/'");
+            var begin = new frmClassBegin();
+            Ui.Answer(() => begin.ShowDialog(), f => Ui.Find<Button>(f, "btnOK").PerformClick());
+            DataHelperLocal.ExecuteSQL("update Parameter_Pos set FWebServiceUrl=@url", new SqlParameter("@url", url));
+            Assert.Equal(0, SysFunction.GetHeaQClassID(SysVar.iClassID));
+            SysVar.financeID = (int)sysEnum.enumFinance.NC5;
+            try
+            {
+                var texts = Ui.Answer(() => Assert.True(NccController.SetClassOrderToAPI(SysVar.iClassID)), Ui.Ok);
+
+                var order = (string)HeadRows("select invoiceNo from Pr_PosClass where FClassBillNo='" + SysVar.iClassBillNo + "'").Single();
+                Assert.Equal(new[] { "NC提交订单成功，NC订单号:" + order }, texts);
             }
             finally
             {
