@@ -291,9 +291,8 @@ namespace POS
 				drGoods["mFPromType"] = (object)fPromType;
 				decimal calcActualPrice = drGoods["mFActualPrice"] == DBNull.Value ? 0 : CommFunc.ConvertDBNullToDecimal(drGoods["mFActualPrice"]);
 				drGoods["mFActualAmount"] = (object)smSysFun.GetRealAmountRow(CommFunc.ConvertDBNullToDecimal(mFQty * calcActualPrice));
-				// mFDisAmount here is the list amount times fDiscount, which stays 1 in this
-				// method.
-				drGoods["mFDisAmount"] = (object)(mFQty * mFPrice * fDiscount);
+				// mFDisAmount is the list amount minus the actual amount.
+				drGoods["mFDisAmount"] = (object)(mFQty * mFPrice - CommFunc.ConvertDBNullToDecimal(drGoods["mFActualAmount"]));
 				drGoods["mFAmount"] = (object)(mFQty * mFPrice);
 				drGoods["mFReduceAmount"] = (object)0;
 			}
@@ -572,6 +571,15 @@ namespace POS
                 }
             }
 
+            // A bundle line is confirmed first, so that cancelling it leaves every row in place.
+            if (CommFunc.ConvertDBNullToInt32(currdr["mFDataType"]) == 93)
+            {
+                if(MessageBox.Show("该商品为分类打包销售，必须删除所属打包商品，确定删除吗?", "请问：", MessageBoxButtons.OKCancel, MessageBoxIcon.Question)==DialogResult.Cancel)
+                {
+                    return;
+                }
+            }
+
             if (hasRelated)
             {
                 DialogResult dr = MessageBox.Show("发现存在关联赠品/活动数据，是否一并删除？", "提示：", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
@@ -589,10 +597,6 @@ namespace POS
             SysFunction.A_SetUserLog("mDeleteARow", (System.Data.DataTable)this.binMaster.DataSource, null, currdr, "删除行=>");
             if (CommFunc.ConvertDBNullToInt32(currdr["mFDataType"]) == 93)
             {
-                if(MessageBox.Show("该商品为分类打包销售，必须删除所属打包商品，确定删除吗?", "请问：", MessageBoxButtons.OKCancel, MessageBoxIcon.Question)==DialogResult.Cancel)
-                {
-                    return;
-                }
                 int mFDis_Count = CommFunc.ConvertDBNullToInt32(currdr["mFDis_Count"]);
                 // Walks backwards so each Remove does not shift the rows not yet visited; every
                 // row with the same mFDis_Count, including the current one, belongs to the same

@@ -315,6 +315,7 @@ namespace POS
                         Row_NewDetail["mFActualPrice"]= CommFunc.ConvertDBNullToDecimal(frm.txtSendKey.Text);
                         SysVar.sGetPriceLog += "\r\n输入单价：" + Row_NewDetail["mFActualPrice"];
                     }
+                    frm.Dispose();
                 }
                 //重新格式化新增加的行实际单价
 
@@ -352,8 +353,8 @@ namespace POS
                 decimal minpDis = CommFunc.ConvertDBNullToDecimal(Row_NewDetail["minpfj"]);
                 // The minimum price rule: if actual over list falls below minpfj, the price is
                 // raised to list × minpfj. For example, list 10, promotion 6, minpfj 0.7 gives 7
-                // with discount 0.7. A zero list price skips this check.
-                if (oldPrice != 0)
+                // with discount 0.7. A zero list price and a free gift row skip this check.
+                if (oldPrice != 0 && !isGiftRow)
                 {
                     if (newPrice / oldPrice < minpDis)
                     {
@@ -426,6 +427,9 @@ namespace POS
                 MessageBox.Show("应用程序异常！" + e.Message, "系统消息");
             }
         }
+
+        private readonly System.Drawing.Font groupRowFont = new System.Drawing.Font("宋体", 13, System.Drawing.FontStyle.Italic);
+
         private void gridPos_CellFormatting(object sender, System.Windows.Forms.DataGridViewCellFormattingEventArgs e)
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0)//去掉标题行
@@ -436,7 +440,7 @@ namespace POS
             if (gridPos.Rows[e.RowIndex].Cells["mFPromType"].Value?.ToString() == "99")
             {
                 e.CellStyle.ForeColor = System.Drawing.Color.Gray;
-                e.CellStyle.Font = new System.Drawing.Font("宋体", 13, System.Drawing.FontStyle.Italic);
+                e.CellStyle.Font = groupRowFont;
             }
         }
 

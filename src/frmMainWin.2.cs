@@ -161,8 +161,9 @@ namespace POS
                             return;
                         }
                     }
-                    // Only plain goods rows (mFDataType 1) may have their quantity changed.
-                    if (CommFunc.ConvertDBNullToInt32(drCur["mFDataType"]) != 1)
+                    // Only plain goods rows (mFDataType 1, or 111 after a quantity discount) may have
+                    // their quantity changed.
+                    if (CommFunc.ConvertDBNullToInt32(drCur["mFDataType"]) != 1 && CommFunc.ConvertDBNullToInt32(drCur["mFDataType"]) != 111)
                     {
                         MessageBox.Show("绑定促销，不能直接修改");
                         return;
@@ -194,12 +195,13 @@ namespace POS
                             int userNum = 0;
                             decimal FDiscountType = 0;
                             decimal tempPrice = CommFunc.ConvertDBNullToDecimal(drCur["mFPrice"]);
-                            decimal tempActualPrice = CommFunc.ConvertDBNullToDecimal(drCur["mFActualPrice"]);
+                            // A line already at its quantity discount is priced again from the list price.
+                            decimal tempActualPrice = CommFunc.ConvertDBNullToInt32(drCur["mFDataType"]) == 111 ? tempPrice : CommFunc.ConvertDBNullToDecimal(drCur["mFActualPrice"]);
                             decimal mReturnPrice = tempPrice;
 
                             int pType = 0;
                             int przdm = Convert.ToInt32(drCur["mFItemID"]);
-                            int iPrzdm = Convert.ToInt32(drCur["mF_Przdm"]);
+                            int iPrzdm = CommFunc.ConvertDBNullToInt32(drCur["mF_Przdm"]);
                             string strDataID = "";
                             mReturnPrice = new SysFunction().GetPromotionPriceByConditon(SysVar.iStockID, przdm, hvalue, tempPrice, tempActualPrice, iPrzdm, ref userNum, ref FDiscountType, ref pType, ref strDataID);
 
@@ -279,6 +281,21 @@ namespace POS
                 case 3://改变金额
                     if (!A_GetRsPos("mChangeDjBz", true, 0, true, true)) return;
                     drCur = ((DataRowView)binDetail.Current).Row;
+                    if (CommFunc.ConvertDBNullToInt32(drCur["mFDataType"]) != 1)
+                    {
+                        MessageBox.Show("绑定促销，不能直接修改");
+                        return;
+                    }
+                    if (CommFunc.ConvertDBNullToDecimal(drCur["mFDiscount2"]) != 1)
+                    {
+                        MessageBox.Show("不允许折扣，不能直接修改");
+                        return;
+                    }
+                    if (CommFunc.ConvertDBNullToDecimal(drCur["Fcompagesflag"]) == 3)
+                    {
+                        MessageBox.Show("记次消费商品，不能修改单价");
+                        return;
+                    }
 
                     decimal tempmFActualAmount = CommFunc.ConvertDBNullToDecimal(drCur["mFAmount"]);
                     decimal tempminpfj = CommFunc.ConvertDBNullToDecimal(drCur["minpfj"]);
@@ -350,7 +367,7 @@ namespace POS
             if (hdatatype == 1)
             {
                 //更新赠品
-                currentAddPrzdm = Convert.ToInt32(drCur["mF_Przdm"]);
+                currentAddPrzdm = CommFunc.ConvertDBNullToInt32(drCur["mF_Przdm"]);
                 currentAddPrzdmQty = CommFunc.ConvertDBNullToDecimal(drCur["mFQty"]);
                 currentRowId = CommFunc.ConvertDBNullToInt64(drCur["rowId"]);
                 AddGiftRow(currentAddPrzdmQty, currentAddPrzdm, currentRowId,true);
@@ -485,9 +502,9 @@ namespace POS
                 if ((CommFunc.ConvertDBNullToInt32(drCur["mFDataType"]) == 1 || CommFunc.ConvertDBNullToInt32(drCur["mFDataType"]) == 91) && CommFunc.ConvertDBNullToDecimal(drCur["mFDiscount2"]) == 1)
                 {
                     dMinD = CommFunc.ConvertDBNullToDecimal(drCur["minpfj"]);
-                    // A row is changed only when its minimum is strictly below the new discount.
-                    // Rows at or above it are skipped without a message.
-                    if (dMinD < dDisc)
+                    // A row is changed only when its minimum is at or below the new discount, as
+                    // for a single row. Rows above it are skipped without a message.
+                    if (dMinD <= dDisc)
                     {
                         drCur["mFDiscount"] = dDisc;
                         drCur["mFActualPrice"] = CommFunc.ConvertDBNullToDecimal(drCur["mFPrice"]) * CommFunc.ConvertDBNullToDecimal(dDisc);
@@ -601,6 +618,7 @@ namespace POS
                 case 121://F10键
                     frmDataExchange frm = new frmDataExchange();
                     frm.ShowDialog();
+                    frm.Dispose();
                     break;
                 case 122://F11键
                     A_SetDataHand();                    //暂存数据
@@ -662,7 +680,7 @@ namespace POS
                         // current row.
                         if (iFlag == 5)
                         {
-                            if (!A_GetRsPos("mOrderAgio", true, 0, true, true)) return;
+                            if (!A_GetRsPos("mOrderAgio", true, decNumber, true, true)) return;
                             A_setDiscAll(decNumber);
                         }
                         else
@@ -765,11 +783,13 @@ namespace POS
                         }
                         decimal tempdecimal2 = CommFunc.ConvertDBNullToDecimal(drCur["mFPrice"]);
                         // The amount is turned into a unit price by dividing by the row's
-                        // quantity, so that the same floor check as for price applies.
-                        decimal tempdecimal3 = CommFunc.ConvertDBNullToDecimal(frm.txtSendKey.Text) / CommFunc.ConvertDBNullToDecimal(drCur["mFQty"]);
+                        // quantity, so that the same floor check as for price applies. A row of
+                        // zero quantity has no unit price, so the check is skipped as in A_SetCaltRow(3).
+                        decimal tempQty = CommFunc.ConvertDBNullToDecimal(drCur["mFQty"]);
+                        decimal tempdecimal3 = tempQty == 0 ? 0 : CommFunc.ConvertDBNullToDecimal(frm.txtSendKey.Text) / tempQty;
                         decimal tempdecimal4 = CommFunc.ConvertDBNullToDecimal(drCur["minpfj"]);
 
-                        if (tempdecimal2 != 0)
+                        if (tempdecimal2 != 0 && tempQty != 0)
                         {
                             if (tempdecimal3 / tempdecimal2 < tempdecimal4)
                             {
@@ -850,8 +870,9 @@ namespace POS
                         SysFunction.A_SetUserLog("mOrderAgio", null, null, drCur, "整单折扣" + CommFunc.ConvertDBNullToString(drCur["mFDiscount"]) + "改成：" + CommFunc.ConvertDBNullToString(tempzheKou));
 
                         // The current row is changed and logged first, and then the same discount
-                        // is applied across the order by A_setDiscAll.
-                        drCur["mFDiscount"] = tempzheKou;
+                        // is applied across the order by A_setDiscAll, which also skips the current
+                        // row when its minimum is above the discount.
+                        if (CommFunc.ConvertDBNullToDecimal(drCur["minpfj"]) <= tempzheKou) drCur["mFDiscount"] = tempzheKou;
                         A_setDiscAll(tempzheKou);
                         break;
                     case 6://改备注

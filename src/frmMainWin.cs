@@ -199,9 +199,9 @@ namespace POS
         {
             SysFunction sf=new SysFunction();
 
-            // Thirteen characters is the minimum for every mode. The modes that read further need
-            // more.
-            if (sNumber.Length < 13)
+            // Thirteen characters is the minimum for every mode. Modes 3 and 6 read the second
+            // field up to the seventeenth character.
+            if (sNumber.Length < (SysVar.iBalanceMode == 3 || SysVar.iBalanceMode == 6 ? 17 : 13))
             {
                 MessageBox.Show("生鲜商品条码错误！");
                 return;
@@ -362,10 +362,9 @@ namespace POS
                         goodsAmt = goodsQty * odj;
                         dLowestPrice = goodsQty * djs;
                         decimal dTemp1 = sf.GetSpPrice(SysVar.iStockID, goodsid, 1, djs, djs, ref PromType);
-                        // In quantity modes any positive special price is taken, even one higher
-                        // than the shelf price. The line amount stays quantity times the shelf
-                        // price.
-                        if (dTemp1 > 0)
+                        // A special price replaces the shelf price only when it is positive and
+                        // lower. The line amount stays quantity times the shelf price.
+                        if (djs > dTemp1 && dTemp1 > 0)
                         {
                             djs = dTemp1;
                             dLowestPrice = goodsQty * djs;

@@ -14,7 +14,7 @@ namespace POS.Tests
         public EditTests()
         {
             Shop.Clear("handlers", "t_PosRights", "ProductK", "SalesPriceAdjust", "corecmsgoodsdetailgroup", "t_GoodsPromotion", "t_GoodsGift", "t_PosHand", "Pr_PosK", "Pr_PosMx", "t_UserLog");
-            Shop.AddCashier(1, "001", "123", "CanGoodsDiscount=1, CanEditPosPrice=1, mChanegelsj=1, mOnePr_Agio=1, mDeleteARow=1, mField_09=1, FAgioLimit=0.6");
+            Shop.AddCashier(1, "001", "123", "CanGoodsDiscount=1, CanEditPosPrice=1, mChanegelsj=1, mOnePr_Agio=1, mDeleteARow=1, mField_09=1, mOrderAgio=1, FAgioLimit=0.6");
             Shop.AddCashier(2, "002", "456", "mChangeDjBz=1");
             Shop.AddProduct(101, "1001", "可乐", 3.5m);
             DataHelperLocal.ExecuteSQL("update ProductK set minpfj=0.8 where FItemID=101");
@@ -45,6 +45,13 @@ namespace POS.Tests
             Assert.Equal(111, line["mFDataType"]);
             Assert.Equal(8.4m, line["mFActualAmount"]);
             Assert.Equal("8.40", Total);
+
+            // A second change on the discounted line takes it back to the list price.
+            Assert.Empty(Ui.Answer(() => Shop.Key(win, "1", Keys.Multiply)));
+            Assert.Equal(1m, line["mFQty"]);
+            Assert.Equal(1, line["mFDataType"]);
+            Assert.Equal(3.5m, line["mFActualPrice"]);
+            Assert.Equal("3.50", Total);
         }
 
         [Fact]
@@ -60,9 +67,37 @@ namespace POS.Tests
             Lines.Rows[0]["minpfj"] = 0m;
             messages = Ui.Answer(() => Shop.Key(win, "0.5", Keys.Divide), Ui.Ok, f => f.DialogResult = DialogResult.Cancel, Ui.Ok);
             Assert.Equal(new[] { "当前收银员没有此操作权限！", "授权不成功！" }, messages);
+            messages = Ui.Answer(() => Shop.Key(win, "0.5", Keys.Oemplus), Ui.Ok, f => f.DialogResult = DialogResult.Cancel, Ui.Ok);
+            Assert.Equal(new[] { "当前收银员没有此操作权限！", "授权不成功！" }, messages);
 
             Assert.Equal(1m, Lines.Rows[0]["mFDiscount"]);
             Assert.Equal(3.5m, Lines.Rows[0]["mFActualAmount"]);
+        }
+
+        [Fact]
+        public void PopupEditsWithTheGoodsListShownKeepTheLinesFloorAndTakeAnAmountOnAZeroQuantity()
+        {
+            Shop.Key(win, "", Keys.F5);
+            Shop.Key(win, "1001");
+
+            Ui.Answer(() => Shop.Key(win, "", Keys.Oemplus), f => Input(f, "0.7"));
+            Assert.Equal(1m, Lines.Rows[0]["mFDiscount"]);
+            Assert.Equal(3.5m, Lines.Rows[0]["mFActualPrice"]);
+
+            Ui.Answer(() => Shop.Key(win, "", Keys.Multiply), f => Input(f, "0"));
+            Ui.Answer(() => Shop.Key(win, "", Keys.End), f => Input(f, "5"), Ui.Ok, f =>
+            {
+                Ui.Find<TextBox>(f, "txtCode").Text = "002";
+                Ui.Find<TextBox>(f, "txtPassword").Text = "456";
+                Ui.Find<Button>(f, "btnOK").PerformClick();
+            });
+            Assert.Equal(5m, Lines.Rows[0]["mFActualAmount"]);
+        }
+
+        private static void Input(Form form, string text)
+        {
+            Ui.Find<TextBox>(form, "txtSendKey").Text = text;
+            Ui.Find<Button>(form, "btnOK").PerformClick();
         }
 
         [Fact]

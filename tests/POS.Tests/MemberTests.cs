@@ -96,6 +96,8 @@ namespace POS.Tests
         public void GiftPromotionAddsAFreeGiftLineThatIsDeletedWithItsProduct()
         {
             DataHelperLocal.ExecuteSQL("insert into t_GoodsGift (FPrzdm, FStockID, FMinQty, FGiftItemID, FGiftQty, FBeginDate, FEndDate) values (5, 1, 1, 102, 1, dateadd(day, -1, getdate()), dateadd(day, 1, getdate()))");
+            // The gift's minimum price ratio does not make it charged.
+            DataHelperLocal.ExecuteSQL("update ProductK set minpfj=0.5 where FItemID=102");
             Shop.Key(win, "1001");
 
             DataRow gift = Lines.Rows[1];
@@ -120,6 +122,10 @@ namespace POS.Tests
 
             Assert.Equal(0m, Lines.Rows[0]["mFActualAmount"]);
             Assert.Equal(88, Lines.Rows[0]["mFDataType"]);
+            Assert.Equal("0.00", Total);
+
+            var messages = Ui.Answer(() => Shop.Key(win, "5", Keys.End), Ui.Ok);
+            Assert.Equal(new[] { "绑定促销，不能直接修改" }, messages);
             Assert.Equal("0.00", Total);
         }
 

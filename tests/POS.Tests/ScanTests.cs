@@ -116,6 +116,27 @@ namespace POS.Tests
         }
 
         [Fact]
+        public void ScaleBarcodeInQuantityModeKeepsTheLowerShelfPriceAndTooShortACodeIsRefused()
+        {
+            DataHelperLocal.ExecuteSQL("update Parameter set BalanceMode=1, BalanceInfo='20'");
+            new SysClass().GetSysPara();
+            Shop.AddProduct(103, "2000001", "猪肉", 25m, priceMode: 1);
+            DataHelperLocal.ExecuteSQL(@"insert into SalesPriceAdjust (MEntryID, MFitemID, VSP_stid, VSPMx_ndj, VSPAdjustMode, VSPstate, VSP_StarDt, VSP_EndDt)
+                values (1, 103, 1, 30, 1, 1, dateadd(day, -1, getdate()), dateadd(day, 1, getdate()))");
+
+            // 2000001 item, 01500 = 1.5 kg
+            Shop.Key(win, "2000001015000");
+            Assert.Equal(25m, Lines.Rows[0]["mFActualPrice"]);
+
+            // Mode 3 reads the amount from the thirteenth to the seventeenth character.
+            DataHelperLocal.ExecuteSQL("update Parameter set BalanceMode=3");
+            new SysClass().GetSysPara();
+            var messages = Ui.Answer(() => Shop.Key(win, "2000001015000"), Ui.Ok);
+            Assert.Equal(new[] { "生鲜商品条码错误！" }, messages);
+            Assert.Single(Lines.Rows);
+        }
+
+        [Fact]
         public void GroupProductAddsItsComponentLines()
         {
             Shop.AddProduct(104, "1004", "早餐套餐", 10m, isGroup: 1, przdm: 0);
