@@ -105,8 +105,8 @@ namespace POS
 
             // 小计赠品未组的数量,计算赠品的实收金额
             if (dtbat.Rows.Count == 0) return;
-            // dActPrice starts at 1, so a line whose mFPrice is 0 takes the previous row's ratio,
-            // or 1 on the first row.
+            // dActPrice is the line's actual price over its list price; a line whose mFPrice is 0
+            // keeps its own discount.
             decimal dQty = 0, dAMt = 0, dPrice = 0, dActPrice = 1;
             int iEntryNo = 0;
             SysFunction SFunc = new SysFunction();
@@ -170,6 +170,7 @@ namespace POS
                     // Example: 3 × 4.50 = 13.50, then rounded by GetRealAmountRow.
                     dAMt = SFunc.GetRealAmountRow(dQty * dPrice);
                     // 取折扣
+                    dActPrice = CommFunc.ConvertDBNullToDecimal(drow["mFDiscount"]);
                     if (CommFunc.ConvertDBNullToDecimal(drow["mFPrice"]) != 0)
                         dActPrice = dPrice / CommFunc.ConvertDBNullToDecimal(drow["mFPrice"]);
 
@@ -390,7 +391,7 @@ namespace POS
                             // SetLargessPack.
                             dr["mEntryNO"] = dtSlaver.Rows.Count + 1;
                             dr["mFSendForFlag"] = 1;
-                            dr["mFPriceFor"] = CommFunc.ConvertDBNullToDecimal(drow2["mFPrice"]);
+                            dr["mFPriceFor"] = CommFunc.ConvertDBNullToDecimal(drow2["mFActualPrice"]);
                             // This keeps what the split quantity would have cost, so
                             // SetLargessSomeUn can restore it.
                             dr["mFAmountFor"] = CommFunc.ConvertDBNullToDecimal(drow2["mFActualPrice"]) * vMFQty;
@@ -405,7 +406,7 @@ namespace POS
                             // -1 marks the free split line; the remainder line carries 124.
                             dr["mFPromType"] = -1;
                             dr["mFActualAmount"] = 0;
-                            dr["mFDisAmount"] = 0;
+                            dr["mFDisAmount"] = vMFQty * CommFunc.ConvertDBNullToDecimal(drow2["mFPrice"]);
                             dr["mFAmount"] = vMFQty * CommFunc.ConvertDBNullToDecimal(drow2["mFPrice"]);
                             dr["mFReduceAmount"] = 0;
                             dtSlaver.Rows.Add(dr);
