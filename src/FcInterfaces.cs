@@ -75,10 +75,10 @@ namespace POS
                         // The server row is keyed by the local FHeaQ_InterID.
                         strSQL = string.Format(@"update Pr_PosClass set FBillcode='{0}',FCheckAmount={1},FCheckNumber='{2}' where KInterID={3}",
                             SqlText(dr["FBillcode"]), SysFunction.ConvertToDecimal(dr["FCheckAmount"]), SqlText(dr["FCheckNumber"]), CommFunc.ConvertDBNullToInt32(dr["FHeaQ_InterID"]));
-                        RmoWebService.SetPosExecuteSQL(strSQL);
-                        // The flag is set only once a check number exists, so a shift without one
-                        // is resent every cycle.
-                        if (SysFunction.ConvertToString(dr["FCheckNumber"]) != "")
+                        string msg = RmoWebService.SetPosExecuteSQL(strSQL);
+                        // The flag is set only once head office took the update and a check number
+                        // exists, so a shift without one, or one head office refused, is resent every cycle.
+                        if (msg == "" && SysFunction.ConvertToString(dr["FCheckNumber"]) != "")
                         {
                             //修改
                             strSQL = string.Format("update Pr_PosClass set FStepsFlag08=1 where KInterID={0}", dr["KInterID"]);
@@ -128,7 +128,7 @@ namespace POS
                             }
                             //清理主表
                             strSQL = string.Format("delete t_PosDepositMaster where ISNULL(FInterID,0)={0}", KInterID);
-                            RmoWebService.SetPosExecuteSQL(strSQL);
+                            msg += RmoWebService.SetPosExecuteSQL(strSQL);
                             //查询数据
                             strSQL = string.Format(@"select t_PosDepositMaster.*,dbo.t_Fc_Interface.FExplanation from t_PosDepositMaster
                                 INNER JOIN dbo.PayTypeInfo ON dbo.t_PosDepositMaster.FPayID = dbo.PayTypeInfo.mpayid INNER JOIN
@@ -145,12 +145,12 @@ namespace POS
                                     (
                                     {0},{1},{2},{3},{4},{5},'{6}','{7}'
                                     )", KInterID, SysFunction.ConvertToInt(dr1["MEntryID"]), SysFunction.ConvertToInt(dr1["MInterID"]), SysFunction.ConvertToInt(dr1["FEntryNo"]), SysFunction.ConvertToInt(dr1["FPayID"]), SysFunction.ConvertToDecimal(dr1["FAmount"]), SqlText(dr1["FRemark"]), SqlText(dr1["FExplanation"]));
-                                msg = RmoWebService.SetPosExecuteSQL(strSQL);
+                                msg += RmoWebService.SetPosExecuteSQL(strSQL);
                             }
-                            // The slip is marked uploaded once the header write succeeded,
-                            // regardless of the replies to the detail inserts.
+                            // The slip is marked uploaded only once head office took the header, the
+                            // clearing of its old details and every detail insert; else the next pass resends it.
                             strSQL = string.Format("update t_PosDeposit set K_UpBz=1 where KInterID={0}", dr["KInterID"]);
-                            DataHelperLocal.ExecuteSQL(strSQL);
+                            if (msg == "") DataHelperLocal.ExecuteSQL(strSQL);
                         }
                     }
                     #endregion
@@ -248,8 +248,8 @@ namespace POS
                     {
                         strSQL = string.Format(@"update Pr_PosClass set FBillcode='{0}',FCheckAmount={1},FCheckNumber='{2}' where KInterID={3}",
                             SqlText(dr["FBillcode"]), SysFunction.ConvertToDecimal(dr["FCheckAmount"]), SqlText(dr["FCheckNumber"]), CommFunc.ConvertDBNullToInt32(dr["FHeaQ_InterID"]));
-                        RmoWebService.SetPosExecuteSQL(strSQL);
-                        if (SysFunction.ConvertToString(dr["FCheckNumber"]) != "")
+                        string msg = RmoWebService.SetPosExecuteSQL(strSQL);
+                        if (msg == "" && SysFunction.ConvertToString(dr["FCheckNumber"]) != "")
                         {
                             //修改
                             strSQL = string.Format("update Pr_PosClass set FStepsFlag08=1 where KInterID={0}", dr["KInterID"]);
@@ -297,7 +297,7 @@ namespace POS
                             }
                             //清理主表
                             strSQL = string.Format("delete t_PosDepositMaster where ISNULL(FInterID,0)={0}", KInterID);
-                            RmoWebService.SetPosExecuteSQL(strSQL);
+                            msg += RmoWebService.SetPosExecuteSQL(strSQL);
                             //查询数据
                             strSQL = string.Format(@"select t_PosDepositMaster.*,dbo.t_Fc_Interface.FExplanation from t_PosDepositMaster
                                 INNER JOIN dbo.PayTypeInfo ON dbo.t_PosDepositMaster.FPayID = dbo.PayTypeInfo.mpayid INNER JOIN
@@ -313,10 +313,10 @@ namespace POS
                                     (
                                     {0},{1},{2},{3},{4},{5},'{6}','{7}'
                                     )", KInterID, SysFunction.ConvertToInt(dr1["MEntryID"]), SysFunction.ConvertToInt(dr1["MInterID"]), SysFunction.ConvertToInt(dr1["FEntryNo"]), SysFunction.ConvertToInt(dr1["FPayID"]), SysFunction.ConvertToDecimal(dr1["FAmount"]), SqlText(dr1["FRemark"]), SqlText(dr1["FExplanation"]));
-                                msg = RmoWebService.SetPosExecuteSQL(strSQL);
+                                msg += RmoWebService.SetPosExecuteSQL(strSQL);
                             }
                             strSQL = string.Format("update t_PosDeposit set K_UpBz=1 where KInterID={0}", dr["KInterID"]);
-                            DataHelperLocal.ExecuteSQL(strSQL);
+                            if (msg == "") DataHelperLocal.ExecuteSQL(strSQL);
                         }
                     }
                     #endregion

@@ -116,8 +116,8 @@ namespace POS
                     }
                 }
 
-                strSQL = string.Format("SELECT * FROM  dbo.t_NC_Parameter where FStockID = {0}", SysVar.iStockID);
-                DataTable dtParam = RmoWebService.GetPosDataTableBySql(strSQL);
+                string strParamSQL = string.Format("SELECT * FROM  dbo.t_NC_Parameter where FStockID = {0}", SysVar.iStockID);
+                DataTable dtParam = RmoWebService.GetPosDataTableBySql(strParamSQL);
                 dtParam.TableName = "2";
                 strSQL = @"SELECT FItemID,FCode, FVales FROM  dbo.t_FC_Interface WHERE (FDataType = 1)";
                 strSQL = string.Format(strSQL, SysVar.iStockID);
@@ -143,15 +143,18 @@ namespace POS
                     }
                 }
                 
-                // A copy is added so that dtSvr itself stays outside the DataSet.
+                // Copies are added so that dtSvr and dtParam themselves stay outside the DataSet.
                 DataSet dso = new DataSet();
                 dso.Tables.Add(dtSvr.Copy());
+                dso.Tables.Add(dtParam.Copy());
                 Hashtable ht = new Hashtable();
                 ht.Add("1",strSvrSQL);
+                ht.Add("2",strParamSQL);
                 if (RmoWebService.SaveDataEx(dso, ht) == 0)
                 {
+                    return false;
                 }
-                // This returns true whatever SaveDataEx returns. Only an exception gives false.
+                // This returns true only when head office saved the rows. A failed save or an exception gives false.
                 return true;
             } catch (Exception ex) {
                 MessageBox.Show("错误SaveInterfaceToSvr;" + ex.Message);

@@ -16,7 +16,7 @@ namespace POS.Tests
         {
             StopUploads();
             Shop.Clear("t_FC_Interface", "t_PosClassAccount", "t_PosDeposit", "t_PosDepositMaster", "Pr_PosClass");
-            Head("delete from t_PosAccount delete from t_PosDeposit delete from t_PosDepositMaster delete from Pr_PosClass delete from t_NC_Interface");
+            Head("delete from t_PosAccount delete from t_PosDeposit delete from t_PosDepositMaster delete from Pr_PosClass delete from t_NC_Interface delete from t_NC_Parameter");
             SysVar.iStockID = 1;
         }
 
@@ -31,12 +31,12 @@ namespace POS.Tests
             if (t != null) { t.Abort(); t.Join(); }
         }
 
-        /// <summary>Runs the upload loop until its first pass has marked the deposit slips (or what pending finds) uploaded, then stops it.</summary>
-        internal static void RunFirstPass(string pending = "select 1 from t_PosDeposit where K_UpBz=0")
+        /// <summary>Runs the upload loop (or another) until its first pass has marked the deposit slips (or what pending finds) uploaded, or for tenths of a second, then stops it.</summary>
+        internal static void RunFirstPass(string pending = "select 1 from t_PosDeposit where K_UpBz=0", int tenths = 300, ThreadStart loop = null)
         {
-            var t = new Thread(FcInterfaces.upClassAndMoneyData) { IsBackground = true };
+            var t = new Thread(loop ?? FcInterfaces.upClassAndMoneyData) { IsBackground = true };
             t.Start();
-            for (int i = 0; i < 300 && DataHelperLocal.CheckData(pending); i++) Thread.Sleep(100);
+            for (int i = 0; i < tenths && DataHelperLocal.CheckData(pending); i++) Thread.Sleep(100);
             t.Abort();
             t.Join();
         }
@@ -77,6 +77,27 @@ namespace POS.Tests
 
             Assert.Equal(new object[] { 2 }, HeadRows("select FStockID from t_PosAccount"));
             Assert.Equal(new object[] { "JK002" }, HeadRows("select FBillNo from t_PosDeposit"));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ShiftIsMarkedUploadedOnlyOnceHeadOfficeHasIt(bool more)
+        {
+            ThreadStart loop = more ? () => FcInterfaces.SetClassAndMoneyMore("", 0) : (ThreadStart)FcInterfaces.upClassAndMoneyData;
+            Head("insert into Pr_PosClass (FClassBillNo) values ('BC01')");
+            int heaq = (int)HeadRows("select KInterID from Pr_PosClass")[0];
+            string url = (string)DataHelperLocal.GetDataTable("select FWebServiceUrl from Parameter_Pos").Rows[0][0];
+            DataHelperLocal.ExecuteSQL("update Parameter_Pos set FWebServiceUrl='http://127.0.0.1:1/' insert into Pr_PosClass (KInterID, FClassBillNo, FHeaQ_InterID, FBillcode, FCheckAmount, FCheckNumber) values (1, 'BC01', "
+                + heaq + ", 'SO1', 180, 'C1')");
+            string pending = "select 1 from Pr_PosClass where ISNULL(FStepsFlag08,0)=0";
+            RunFirstPass(pending, 50, loop);
+            DataHelperLocal.ExecuteSQL("update Parameter_Pos set FWebServiceUrl=@url", new SqlParameter("@url", url));
+            Assert.True(DataHelperLocal.CheckData(pending));
+
+            RunFirstPass(pending, 300, loop);
+            Assert.Equal(new object[] { new object[] { "SO1", "C1" } }, HeadRows("select FBillcode, FCheckNumber from Pr_PosClass"));
+            Assert.False(DataHelperLocal.CheckData(pending));
         }
 
         [Fact]
@@ -156,12 +177,14 @@ namespace POS.Tests
         [Fact]
         public void NcInterfaceSettingsAreSavedAtHeadOfficeOncePerPayType()
         {
-            DataHelperLocal.ExecuteSQL("insert into t_FC_Interface (FPayID, FCode, FVales, FChecked, FExplanation, FDatatype) values (5, 'YHK', '1002', 1, N'银行卡', 2)");
+            DataHelperLocal.ExecuteSQL(@"insert into t_FC_Interface (FPayID, FCode, FVales, FChecked, FExplanation, FDatatype) values (5, 'YHK', '1002', 1, N'银行卡', 2)
+                insert into t_FC_Interface (FCode, FVales, FDatatype) values ('FOrgCode', 'ORG1', 1)");
             Assert.True(NccController.SaveInterfaceToSvr());
             DataHelperLocal.ExecuteSQL("update t_FC_Interface set FVales='2002'");
             Assert.True(NccController.SaveInterfaceToSvr());
 
             Assert.Equal(new object[] { new object[] { 1, 5, "YHK", "2002", true } }, HeadRows("select FStockID, FPayID, FCode, FVales, FChecked from t_NC_Interface"));
+            Assert.Equal(new object[] { new object[] { 1, "2002" } }, HeadRows("select FStockID, FOrgCode from t_NC_Parameter"));
         }
     }
 }
