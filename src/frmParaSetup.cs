@@ -50,9 +50,8 @@ namespace POS
                     return;
                 }
                 DataRow dr = dt.Rows[0];
-                // The ConvertDBNullTo* helpers take DBNull values. The columns read with
-                // Convert.ToBoolean further down do not, and a NULL there throws. The catch then
-                // shows the message and the fields after it stay unfilled.
+                // The ConvertDBNullTo* helpers take DBNull values, so a NULL column loads as 0,
+                // false or an empty text and the fields after it are still filled.
                 this.cboLedPort.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["LED_ComNeber"].ToString());
                 this.cboPrinterSpec.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["PrinterSpec"].ToString());
                 this.cboLedType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["LED_Type"].ToString());
@@ -85,8 +84,8 @@ namespace POS
                 this.nudNullRowsH.Value = CommFunc.ConvertDBNullToInt32(dr["PrinNullRowsH"].ToString());
                 this.txtPosNumber.Text = CommFunc.ConvertDBNullToString(dr["mFPosNumber"]);
                 this.cboFfinanceID.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["FfinanceID"].ToString());
-                this.chkMergedRowFlag.Checked = Convert.ToBoolean(dr["mFMergedRowFlag"]);
-                this.chkFchkFinanceAccount.Checked = Convert.ToBoolean(dr["mFchkFinanceAccount"]);
+                this.chkMergedRowFlag.Checked = CommFunc.ConvertDBNullToBool(dr["mFMergedRowFlag"]);
+                this.chkFchkFinanceAccount.Checked = CommFunc.ConvertDBNullToBool(dr["mFchkFinanceAccount"]);
                 // The scale type is set only for values below 3. Any other value leaves the combo
                 // box on the selection it already had.
                 if (CommFunc.ConvertDBNullToInt32(dr["mFScaleType"].ToString()) < 3)
@@ -106,27 +105,27 @@ namespace POS
                 this.nudFCustdispHeight.Value = CommFunc.ConvertDBNullToInt32(dr["mFCstShow_Height"]);
                 this.nudFCustdispWidth.Value = CommFunc.ConvertDBNullToInt32(dr["mFCstShow_Width"]);
                 this.txtmFCstShow_Show.Text = CommFunc.ConvertDBNullToString(dr["mFCstShow_Show"]);
-                this.chbmFCstShow_Flag.Checked = Convert.ToBoolean(dr["mFCstShow_Flag"]);
-                this.chbRebateCvtFlag.Checked = Convert.ToBoolean(dr["mFRebateCvtFlag"]);
+                this.chbmFCstShow_Flag.Checked = CommFunc.ConvertDBNullToBool(dr["mFCstShow_Flag"]);
+                this.chbRebateCvtFlag.Checked = CommFunc.ConvertDBNullToBool(dr["mFRebateCvtFlag"]);
 
                 this.cbo_mFLgDisFlag.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFLgDisFlag"]);
-                this.chb_mFiled_03.Checked = Convert.ToBoolean(dr["mFiled_03"]);
-                this.chb_mFiled_04.Checked = Convert.ToBoolean(dr["mFiled_04"]);
-                this.chb_mFLookName.Checked = Convert.ToBoolean(dr["mFLookName"]);
-                this.chb_mFGetVipPhone.Checked = Convert.ToBoolean(dr["mFGetVipPhone"]);
+                this.chb_mFiled_03.Checked = CommFunc.ConvertDBNullToBool(dr["mFiled_03"]);
+                this.chb_mFiled_04.Checked = CommFunc.ConvertDBNullToBool(dr["mFiled_04"]);
+                this.chb_mFLookName.Checked = CommFunc.ConvertDBNullToBool(dr["mFLookName"]);
+                this.chb_mFGetVipPhone.Checked = CommFunc.ConvertDBNullToBool(dr["mFGetVipPhone"]);
 
-                this.chb_mFBrokenNetCls.Checked = Convert.ToBoolean(dr["mFBrokenNetCls"]);
-                this.chb_mFReduceType.Checked = Convert.ToBoolean(dr["mFReduceType"]);
+                this.chb_mFBrokenNetCls.Checked = CommFunc.ConvertDBNullToBool(dr["mFBrokenNetCls"]);
+                this.chb_mFReduceType.Checked = CommFunc.ConvertDBNullToBool(dr["mFReduceType"]);
 
-                this.chb_mFMallBillFlag.Checked = Convert.ToBoolean(dr["mFMallBillFlag"]);
-                this.chb_Promo_AgioBZ.Checked = Convert.ToBoolean(dr["Promo_AgioBZ"]);
-                this.chb_PAgio_AgioBZ.Checked = Convert.ToBoolean(dr["PAgio_AgioBZ"]);
+                this.chb_mFMallBillFlag.Checked = CommFunc.ConvertDBNullToBool(dr["mFMallBillFlag"]);
+                this.chb_Promo_AgioBZ.Checked = CommFunc.ConvertDBNullToBool(dr["Promo_AgioBZ"]);
+                this.chb_PAgio_AgioBZ.Checked = CommFunc.ConvertDBNullToBool(dr["PAgio_AgioBZ"]);
 
                 this.cmb_mFSelLgType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFSelLgType"]);
                 this.cmb_mFSelPayType.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFSelPayType"]);
                 this.cmb_mFSendPayAmt.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["mFSendPayAmt"]);
-                this.chb_mFMallPrinFlag.Checked = Convert.ToBoolean(dr["mFMallPrinFlag"]);
-                this.chb_mFRefundPosFlag.Checked = Convert.ToBoolean(dr["mFRefundPosFlag"]);
+                this.chb_mFMallPrinFlag.Checked = CommFunc.ConvertDBNullToBool(dr["mFMallPrinFlag"]);
+                this.chb_mFRefundPosFlag.Checked = CommFunc.ConvertDBNullToBool(dr["mFRefundPosFlag"]);
                 this.nud_mFBillPrintPcs.Value = CommFunc.ConvertDBNullToInt32(dr["mFBillPrintPcs"]);
                 this.nud_mFAutoDeletePosDays.Value = CommFunc.ConvertDBNullToInt32(dr["mFAutoDeletePosDays"]);
 
@@ -184,10 +183,9 @@ namespace POS
                 this.txtFooter1.Text = dr["PrinFooter1"].ToString();
                 this.txtFooter2.Text = dr["PrinFooter2"].ToString();
                 this.cboPrinter.Text = dr["Printer_COM"].ToString();
-                this.chkmFullScreeFlag.Checked = Convert.ToBoolean(dr["mFullScreeFlag"]);
-                // DataRow indexing returns DBNull, not null, for a NULL column, so a NULL here
-                // reaches Convert.ToInt32 in the else branch.
-                if (dr["mFPrDecimal"] == null)
+                this.chkmFullScreeFlag.Checked = CommFunc.ConvertDBNullToBool(dr["mFullScreeFlag"]);
+                // A NULL column comes as DBNull (not null) and selects the first item.
+                if (dr["mFPrDecimal"] == DBNull.Value)
                 {
                     this.cbomFPrDecimal.SelectedIndex = 0;
                 }
@@ -236,10 +234,9 @@ namespace POS
                     return;
                 }
                 DataRow dr = dt.Rows[0];
-                // These use Convert.ToInt32 without the DBNull helper, so the stored text must be
-                // numeric.
-                this.cboBalanceMode.SelectedIndex = Convert.ToInt32(dr["BalanceMode"].ToString());
-                this.cboScaleConvert.SelectedIndex = Convert.ToInt32(dr["FScaleConvert"].ToString());
+                // As in A_getParaPos, a NULL column loads as 0.
+                this.cboBalanceMode.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["BalanceMode"]);
+                this.cboScaleConvert.SelectedIndex = CommFunc.ConvertDBNullToInt32(dr["FScaleConvert"]);
                 this.txtBalanceInfo.Text = dr["BalanceInfo"].ToString();
                 this.chb_mVIP_Link.Checked = CommFunc.ConvertDBNullToBool(dr["mVIP_Link"]);
             }
@@ -362,8 +359,8 @@ namespace POS
             this.Close();
         }
 
-        //保存数据
-        private void SaveVipPriceSet()
+        //保存数据；出错时提示并返回 false
+        private bool SaveVipPriceSet()
         {
             string strSql = "";
             int iFDataType = 0;
@@ -394,11 +391,12 @@ namespace POS
                     }
                     DataHelperLocal.ExecuteSQL(strSql);
                 }
-
+                return true;
             }
             catch (Exception ef)
             { 
                 MessageBox.Show(ef.Message);
+                return false;
             }
         }
 
@@ -426,7 +424,8 @@ namespace POS
                 var strFlag = strAddr.Substring(strAddr.Length - 1, 1);
                 if (strFlag == "/")
                     strAddr = strAddr.Substring(0, strAddr.Length - 1);
-                strFlag = strAddr.Substring(strAddr.Length - 1, 1);
+                // An address of only "/" is empty now and is refused as a wrong address too.
+                strFlag = strAddr == "" ? "/" : strAddr.Substring(strAddr.Length - 1, 1);
 
                 if (strFlag == "/")
                 {
@@ -448,11 +447,11 @@ namespace POS
 
                 // The Pos and main parameters are saved first, and the member price rules after
                 // them. The SysClass reload and the WeiXin and INI writes only run once these
-                // calls have returned.
+                // calls have succeeded.
                 A_SaveParaPos();
                 A_SaveParaMain();
 
-                SaveVipPriceSet();
+                if (!SaveVipPriceSet()) return;
 
                 SysClass sysClass = new SysClass();
                 sysClass.SetLedPara();

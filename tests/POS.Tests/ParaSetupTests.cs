@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -119,6 +121,37 @@ namespace POS.Tests
             Assert.Equal(before.ItemArray, Row("Parameter_Pos").ItemArray);
         }
 
+        [Fact]
+        public void NullFlagsDecimalPlacesAndBalanceModeLoadAsNoneAndTheRestIsStillShown()
+        {
+            DataRow pos = Row("Parameter_Pos"), main = Row("Parameter");
+            string shown = null;
+            try
+            {
+                // A store database whose parameter columns allow NULL, with the flags, decimal places and balance mode NULL
+                Recreate("Parameter_Pos", pos, true);
+                Recreate("Parameter", main, true);
+                DataHelperLocal.ExecuteSQL("update Parameter_Pos set mFPrDecimal = null, " + string.Join(", ", pos.Table.Columns.Cast<DataColumn>()
+                    .Where(c => c.DataType == typeof(bool)).Select(c => c.ColumnName + " = null")) + " update Parameter set BalanceMode = null, BalanceInfo = N'称重'");
+                Action<Form> answer = f =>
+                {
+                    if (f is frmParaSetup) shown = string.Join("|", new[] { "txtStock", "txtBalanceInfo" }.Select(n => Ui.Find<Control>(f, n).Text)
+                        .Concat(new[] { "cbomFPrDecimal", "cboBalanceMode" }.Select(n => Ui.Find<ComboBox>(f, n).SelectedIndex + ""))
+                        .Concat(new[] { "chkMergedRowFlag", "chkmFullScreeFlag" }.Select(n => Ui.Find<CheckBox>(f, n).Checked + "")));
+                    Ui.Ok(f);
+                };
+                var messages = Ui.Answer(Show, answer, answer, answer);
+
+                Assert.Empty(messages);
+                Assert.Equal("本店|称重|0|0|False|False", shown);
+            }
+            finally
+            {
+                Recreate("Parameter_Pos", pos, false);
+                Recreate("Parameter", main, false);
+            }
+        }
+
         private static void Show()
         {
             using (var frm = new frmParaSetup()) frm.ShowDialog();
@@ -139,6 +172,15 @@ namespace POS.Tests
         private static DataRow Row(string table)
         {
             return DataHelperLocal.GetDataTable("select * from " + table).Rows[0];
+        }
+
+        /// <summary>Makes the table anew as db/schema.sql has it, or with every column allowing NULL, and puts the row back.</summary>
+        private static void Recreate(string table, DataRow row, bool nullable)
+        {
+            string create = Regex.Match(File.ReadAllText(Path.Combine(Database.Root, "db", "schema.sql")), "CREATE TABLE " + table + @" \(.*?\n\)", RegexOptions.Singleline).Value;
+            var cols = row.Table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray();
+            DataHelperLocal.ExecuteSQL("drop table " + table + " " + (nullable ? create.Replace("NOT NULL", "NULL") : create) + " insert into " + table
+                + " (" + string.Join(", ", cols) + ") values (@" + string.Join(", @", cols) + ")", cols.Select(c => new SqlParameter("@" + c, row[c])).ToArray());
         }
 
         private static void Restore(string table, DataRow row)
