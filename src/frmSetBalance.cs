@@ -2275,9 +2275,9 @@ namespace POS
 
 
 			}
-			catch
+			catch (Exception err)
 			{
-				// 暂时不作处理
+				MessageBox.Show("会员积分更新失败！" + err.Message, "提示：");
 			}
 		}
 
@@ -2364,7 +2364,7 @@ namespace POS
             {
                 case 0:
                     {
-                        sResult = "";
+                        sResult = "00";
                         SysVar.mPOS_PayIndex = iPayType;
                     }
                     break;
@@ -2426,13 +2426,14 @@ namespace POS
                     break;
                 case 10:
                     {
-                        frm_flash frm_l = new frm_flash("用户支付中，请稍后");
-                        frm_l.Show();
-                        SysVar.mPOS_PayIndex = iPayType;
-                        // Mode 10 pays through the bank with the scanned code, and the index is
-                        // recorded for A_SetPayFlag.
-                        sResult = PingAnPay(sPayCode, Amount, "", sBillNo, sendTime);
-                        frm_l.Dispose();
+                        using (frm_flash frm_l = new frm_flash("用户支付中，请稍后"))
+                        {
+                            frm_l.Show();
+                            SysVar.mPOS_PayIndex = iPayType;
+                            // Mode 10 pays through the bank with the scanned code, and the index is
+                            // recorded for A_SetPayFlag.
+                            sResult = PingAnPay(sPayCode, Amount, "", sBillNo, sendTime);
+                        }
                     }
                     break;
             }
@@ -2584,7 +2585,7 @@ namespace POS
 					// The whole-bill reduction is spread across rows in proportion to each row's
 					// list amount. Example: PAmount 200, row mFAmount 50, reduction 2.00 gives
 					// 0.50 on that row.
-					dReduceAmt = sysFunction.GetRealAmountRow(dThisAmt / dPAmount * dReduceAmt);
+					dReduceAmt = sysFunction.GetRealAmountRow(dThisAmt / dPAmount * hReduceAmt);
 					dArtPosAmt += dReduceAmt;
 					dThisReduceAfter = dReduceAmt + (CommFunc.ConvertDBNullToDecimal(dr["mFAmount"]) - CommFunc.ConvertDBNullToDecimal(dr["mFActualAmount"]));
 					// Only in mode 1 is the row's actual amount lowered. Otherwise the reduction

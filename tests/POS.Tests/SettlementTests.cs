@@ -16,7 +16,7 @@ namespace POS.Tests
             Shop.Clear("handlers", "t_PosRights", "ProductK", "Pr_PosClass", "Pr_PosK", "Pr_PosMx", "Pr_PosPay", "t_UserLog");
             DataHelperLocal.ExecuteSQL("delete from PayTypeInfo where mpayid not in (0, 5)");
             DataHelperLocal.ExecuteSQL("update Parameter_Pos set mFPay_type=0, mFUPOSComPort=0, mFUPOS_Type=0");
-            Shop.AddCashier(1, "001", "123");
+            Shop.AddCashier(1, "001", "123", "CanGoodsDiscount=1, mOnePr_Agio=1, mReturnPrs=1");
             DataHelperLocal.ExecuteSQL("insert into Pr_PosClass (KInterID, FClassBillNo, FUserID, FOffWorkFlag) values (3, 'BC3', 1, 0)");
             Shop.AddProduct(101, "1001", "牛奶", 63.5m);
             Shop.Login("001", "123");
@@ -28,7 +28,7 @@ namespace POS.Tests
         {
             win.Close();
             PayGateway.NextTransactionID = "";
-            DataHelperLocal.ExecuteSQL("delete from PayTypeInfo where mpayid not in (0, 5) update Parameter_Pos set mFPay_type=0, mFUPOSComPort=0, mFUPOS_Type=0, mFiled_05=0");
+            DataHelperLocal.ExecuteSQL("delete from PayTypeInfo where mpayid not in (0, 5) update Parameter_Pos set mFPay_type=0, mFUPOSComPort=0, mFUPOS_Type=0, mFiled_05=0, mFPrDecimal=2");
             new SysClass().GetSysPara();
         }
 
@@ -118,11 +118,13 @@ namespace POS.Tests
             Assert.Empty(DataHelperLocal.GetDataTable("select * from Pr_PosK").Rows);
         }
 
-        [Fact]
-        public void MobilePaymentThatTheGatewayPaysIsSavedWithItsTransactionNumber()
+        [Theory]
+        [InlineData(1, "WX4200001")]
+        [InlineData(0, "00")]   // 不启用移动支付: the payment is only recorded
+        public void MobilePaymentThatTheGatewayPaysOrThatNoGatewayTakesIsSaved(int mode, string cardNo)
         {
             DataHelperLocal.ExecuteSQL(@"insert into PayTypeInfo (mpayid, mpayname, mKeyChr, mKeyWord, mpayindex) values (9, N'微信', 'F3', 114, 9)
-                update Parameter_Pos set mFPay_type=1");
+                update Parameter_Pos set mFPay_type=" + mode);
             new SysClass().GetSysPara();
             PayGateway.NextTransactionID = "WX4200001";
 
@@ -132,10 +134,32 @@ namespace POS.Tests
             DataTable pays = DataHelperLocal.GetDataTable("select * from Pr_PosPay");
             Assert.Single(pays.Rows);
             Assert.Equal(9, pays.Rows[0]["POS_PayID"]);
-            Assert.Equal("WX4200001", pays.Rows[0]["POS_CardNo"]);
+            Assert.Equal(cardNo, pays.Rows[0]["POS_CardNo"]);
             Assert.Equal(63.5m, pays.Rows[0]["POS_PayJe"]);
         }
     
+
+        [Fact]
+        public void WholeYuanRoundingIsSharedByTheLinesInProportionToTheirListAmounts()
+        {
+            DataHelperLocal.ExecuteSQL("update Parameter_Pos set mFPrDecimal=0");
+            new SysClass().GetSysPara();
+            Shop.AddProduct(102, "1002", "面包", 63.5m);
+            Shop.AddProduct(103, "1003", "蛋糕", 96m);
+            // Bills rounded to whole yuan. An exchange: the milk at 5% off (60.33), bread at the milk's
+            // list price, a cake taken back; 28.33 is due as 28.
+            Shop.Key(win, "0.95", Keys.Divide);
+            Shop.Key(win, "1002");
+            Shop.Key(win, "1003");
+            Shop.Key(win, "", Keys.F3);
+
+            Ui.Answer(() => Ui.Call(win, "btnBalance_Click", null, null), Pay("28", ""));
+
+            Assert.Equal(0.33m, DataHelperLocal.GetDataTable("select PReduceAmount from Pr_PosK").Rows[0][0]);
+            decimal[] shares = DataHelperLocal.GetDataTable("select mFReduceAmount from Pr_PosMx order by mEntryNO").Rows.Cast<DataRow>().Select(r => (decimal)r[0]).ToArray();
+            Assert.Equal(shares[0], shares[1]);
+            Assert.Equal(0.33m, shares.Sum());
+        }
 
         [Fact]
         public void MembersStoredValuePaymentLowersTheBalanceAtHeadOffice()
